@@ -1,0 +1,10 @@
+using AnalytiAll;
+
+namespace AnalytiAll
+{
+    /// <summary>
+    /// A distinct type from the same-named delegates in CustomCode and FenriVo; they don't convert
+    /// implicitly.
+    /// </summary>
+    public delegate void EmptyEventHandler();
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AttackJarvi : MonoBehaviour, IAttack
+{
+    public Transform posStart, posTarget;
+    public MenBihaviour men;
+    public ParticleSystem magicEffect;
+
+    Action eventEndMagicAttack;
+    Action eventEndPhysicAttack;
+
+    Animator animator;
+
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+    }
+
+    public void MagicAttack(Action eventEndMagicAttack = null)
+    {
+        animator.SetTrigger("magicAttack");
+        this.eventEndMagicAttack = eventEndMagicAttack;
+    }
+
+    public void PhysicAttack(Action eventEndPhysicAttack = null)
+    {
+        animator.SetTrigger("phisicAttack");
+        this.eventEndPhysicAttack = eventEndPhysicAttack;
+    }
+
+    public void OnAttackPhysic1()
+    {
+        // Integer Random.Range excludes the max: 1, 2 or 3.
+        men.OnPhysicAttack(UnityEngine.Random.Range(1, 4));
+    }
+
+    public void OnAttackPhysic2()
+    {        
+    }
+
+    public void OnAttackMagic1()
+    {
+        // Only the visual happens here; the hit, wind reaction and sound come in OnAttackMagic2.
+        magicEffect.Play();
+    }
+
+    public void OnAttackMagic2()
+    {
+        // Passes 2 or 3.
+        men.OnPhysicAttack(UnityEngine.Random.Range(2, 4));
+        men.OnWindEffect();
+
+        SoundController.instance.Play("flow", 0);
+    }
+
+    public void OnPhysicAttackEnd()
+    {
+        eventEndPhysicAttack();
+    }
+
+    public void OnMagicAttackEnd()
+    {
+        // Invoked unchecked; MagicAttack must have stored a callback first.
+        eventEndMagicAttack();
+    }
+
+    void MoveToTarget()
+    {
+        StartCoroutine(MoveCarutine(transform.position, posTarget.position));
+    }
+
+    void MoveToStart()
+    {
+        StartCoroutine(MoveCarutine(transform.position, posStart.position));
+    }
+
+    IEnumerator MoveCarutine(Vector3 start, Vector3 end)
+    {
+        float k = 0f;
+        while (k <= 1f)
+        {
+            transform.position = Vector3.Lerp(start, end, k);
+            yield return true;
+            // Steps 0.08 per frame: 13 frames, with k running from 0 to 0.96.
+            k += .08f;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour
+{
+	public Transform rotationCenter;
+	public float speed = 30;
+	/// <summary>
+	/// Static, so this one flag pauses every rotating camera.
+	/// </summary>
+	public static bool rotating = true;
+
+	void Update()
+	{
+		if (rotating) transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class SmartBasedOn : MonoBehaviour
+{
+	public UIWidget targetWidget;
+
+	void Start()
+	{
+		SetBasedOn();
+	}
+
+	/// <summary>
+	/// Re-applied every frame so rotation or resize is picked up. Wider than tall locks the aspect
+	/// by height; otherwise it is free.
+	/// </summary>
+	void Update()
+	{
+		SetBasedOn ();
+	}
+
+	private void SetBasedOn()
+	{
+		if (targetWidget)
+		{
+			UIWidget.AspectRatioSource asep = (Screen.width > Screen.height) ? UIWidget.AspectRatioSource.BasedOnHeight : UIWidget.AspectRatioSource.Free;
+
+			if (targetWidget.keepAspectRatio != asep)
+			{
+				targetWidget.keepAspectRatio = asep;
+			}
+		}
+	}
+}
