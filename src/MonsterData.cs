@@ -118,10 +118,11 @@ public class MonsterData
 
     public bool AddHungry(int add)
     {
-        // Same rules as mood: 95 + 10 saves 100, and a full monster returns false. The eat sound
-        // plays only for positive amounts.
+        // Same rules as mood: 95 + 10 saves 100, and a full monster eats nothing and returns false;
+        // costs (negative amounts) apply to a full monster too. The eat sound plays only for
+        // positive amounts.
         hungryPercent = PlayerPrefs.GetFloat(name + "hungry");
-        if (hungryPercent < 100)
+        if (hungryPercent < 100 || add < 0)
         {
             //Если еще не сытый добавляем сытости и звук едения. Иначе не едим.
             if (add > 0)

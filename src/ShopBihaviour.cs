@@ -31,6 +31,7 @@ public class ShopBihaviour : MonoBehaviour
     {
         instance = this;
         currMonster = MobCharacteristics.currMob;
+        textMoney.text = money.ToString();
     }
 
     public void ShowInfo(string textInfo)

@@ -20,6 +20,9 @@ public class WanderingPanelAds : MonoBehaviour
 		// Set in Awake, so these callbacks point here before any Start runs.
 		Glob.instanse.onNoConnect = ShowNoConnect;
 		Glob.instanse.onCross = Glob.instanse.BuyNoADS;
+		Glob.instanse.onPause = () => Time.timeScale = 0;
+		Glob.instanse.onUnPause = () => Time.timeScale = 1;
+		Glob.instanse.Plus();
 	}
 
 	// Use this for initialization
@@ -44,11 +47,11 @@ public class WanderingPanelAds : MonoBehaviour
 
 	void HideNoConnect()
 	{
-		print("Wandering HideNoConnect  AlraTec.Ad.Interstitial.ShowMandatoryInterstitial();");
+		print("Wandering HideNoConnect  AMEvents.Ad.Interstitial.ShowMandatoryInterstitial();");
 		tPanelNoConnect.localScale = Vector3.zero;
 
 		// Closing the no-connect panel always requests a mandatory interstitial.
-		AlraTec.Ad.Interstitial.ShowMandatoryInterstitial();
+		AMEvents.Ad.Interstitial.ShowMandatoryInterstitial();
 	}
 
 	void ShowPanelBoughtNoAds()

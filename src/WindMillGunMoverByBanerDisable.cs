@@ -23,7 +23,7 @@ public class WindMillGunMoverByBanerDisable : MonoBehaviour
 
 	void OnChoicePosition()
 	{
-		if (AlraTec.Ad.Banner.IsAdDisabled())
+		if (AMEvents.Ad.Banner.IsAdDisabled())
 		{
 			transform.position = tPosGunBannerDisable.position;
 		}

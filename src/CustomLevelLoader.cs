@@ -1,0 +1,7 @@
+using UnityEngine.SceneManagement;
+
+public static class CustomLevelLoader {
+	public static void LoadLevel(string name) {
+		SceneManager.LoadScene(name);
+	}
+}

@@ -1,0 +1,40 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts every test afresh: empty PlayerPrefs and the game's static state as on a first
+/// start.</summary>
+static class Fresh
+{
+	public static void Prefs()
+	{
+		PlayerPrefs.DeleteAll();
+		Time.timeScale = 1;
+		Random.InitState(1);
+		ShopBihaviour.money = 100;
+		MobCharacteristics.pointsFire = MobCharacteristics.pointsWater = MobCharacteristics.pointsEarth = MobCharacteristics.pointsArkan = 0;
+		HugBihaviour.lastElementType = TypeElements.fire;
+		foreach (var name in new[] { "iterElement", "oldIterElement", "lastIterElement" })
+			typeof(HugBihaviour).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+		typeof(HugBihaviour).GetField("f", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+	}
+
+	/// <summary>Loads the scene the way the player does.</summary>
+	public static void Scene(string name = "Home")
+	{
+		Prefs();
+		Player.Start(name);
+	}
+
+	public static string Run(params string[] commands)
+	{
+		var output = "";
+		foreach (var c in commands) output += Player.Execute(c);
+		return output;
+	}
+
+	public static T Get<T>(string name) => Player.Find(name).GetComponent<T>();
+	public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;
+}
