@@ -35,6 +35,9 @@ static class Fresh
 		return output;
 	}
 
+	/// <summary>An object of that name, active or not.</summary>
+	public static GameObject Any(string name) => System.Linq.Enumerable.First(Engine.Objects, o => o.name == name);
+
 	public static T Get<T>(string name) => Player.Find(name).GetComponent<T>();
 	public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;
 }

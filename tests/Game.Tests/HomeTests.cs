@@ -1,0 +1,171 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The pet screen: elements, level up, training, the minigame panel and the menu.</summary>
+public class HomeTests
+{
+	static void Buy(params string[] names)
+	{
+		foreach (var name in names)
+		{
+			PlayerPrefs.SetInt(name + "firstLoad", 1);
+			PlayerPrefs.SetInt(name + "buy", 1);
+			PlayerPrefs.SetFloat(name + "hungry", 100);
+			PlayerPrefs.SetFloat(name + "mood", 100);
+		}
+	}
+
+	static void Start(System.Action prefs = null)
+	{
+		Fresh.Prefs();
+		prefs?.Invoke();
+		Player.Start();
+	}
+
+	[Fact]
+	public void PetScreenShowsTheElementsBoughtMonstersAndSlidesBetweenThem()
+	{
+		Start(() => { PlayerPrefs.SetInt("firePoints", 4); PlayerPrefs.SetInt("waterPoints", 7); Buy("Kappa"); });
+		Assert.Equal("100", Fresh.Text("TextMoney"));
+		Assert.Equal("4", Fresh.Text("TextPoints"));
+		Assert.Equal(Vector3.zero, Player.Find("Dragon").transform.localPosition);
+		Assert.False(Fresh.Get<Button>("bArkan").interactable);
+		Assert.False(Player.Find("Hug").GetComponent<HugBihaviour>().objsArrows[0].activeSelf);
+
+		Fresh.Run("click bWater");
+		Assert.Equal("7", Fresh.Text("TextPoints"));
+		Assert.Equal("waterElement", Fresh.Get<Image>("ImElement").sprite.name);
+		Assert.True(Player.Find("Sea").activeSelf);
+		Assert.True(Player.Find("ArrowRight").activeSelf);
+
+		Fresh.Run("click ArrowRight", "frames 14");
+		Assert.True(Player.Find("Sea").activeSelf);
+		Fresh.Run("frames 1");
+		Assert.Equal(Vector3.zero, Player.Find("Kappa").transform.localPosition);
+		Assert.Equal("Kappa", MobCharacteristics.currMob.name);
+		Assert.False(Fresh.Any("Sea").activeSelf);
+	}
+
+	[Fact]
+	public void LevelUpTakesThePriceFromTheElementPointsOnlyWhenTheyReach()
+	{
+		Start(() => PlayerPrefs.SetInt("firePoints", 9));
+		Assert.Contains("not interactable", Fresh.Run("click bLevelUp"));
+
+		Start(() => PlayerPrefs.SetInt("firePoints", 25));
+		Fresh.Run("click bLevelUp");
+		Assert.Equal("1", Fresh.Text("TextLevel"));
+		Assert.Equal("15", Fresh.Text("TextPoints"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Dragonlevel"));
+	}
+
+	[Fact]
+	public void TrainingCostsHungerMovesToTheDummyAndItsHitsRaiseTheTraining()
+	{
+		Start(() => { Buy("Dragon"); PlayerPrefs.SetFloat("Dragonhungry", 10); });
+		Fresh.Run("click bTrain", "frames 25");
+		Assert.False(Fresh.Any("TrainUI").activeSelf);
+		Assert.Equal(10, PlayerPrefs.GetFloat("Dragonhungry"));
+
+		Start();
+		var camera = Player.Find("CameraPet").transform;
+		Fresh.Run("click bTrain", "frames 25");
+		Assert.Equal(90, PlayerPrefs.GetFloat("Dragonhungry"));
+		Assert.True(Vector3.Distance(camera.position, new Vector3(4, 2, -6)) < 0.3f);
+		Assert.True(Fresh.Get<Light>("DirectLight").intensity < 0.65f);
+
+		Fresh.Run("click bPhysicAttack", "send Dragon OnAttackPhysic1", "send Men OnDamage");
+		Assert.Equal("phisicAttack", Fresh.Get<Animator>("Dragon").lastTrigger);
+		Assert.InRange(Fresh.Get<Animator>("Men").integers["state"], 1, 3);
+		Assert.Equal("1%", Fresh.Text("TextTrain"));
+		Fresh.Run("click bMagicAttack");
+		Assert.Equal("phisicAttack", Fresh.Get<Animator>("Dragon").lastTrigger);
+
+		Fresh.Run("send Dragon OnPhysicAttackEnd", "click bMagicAttack", "send Dragon OnAttackMagic1");
+		Assert.Equal("magicAttack", Fresh.Get<Animator>("Dragon").lastTrigger);
+		Assert.True(Fresh.Get<AudioSource>("Men").isPlaying);
+		Fresh.Run("frames 270");
+		Assert.Equal("41%", Fresh.Text("TextTrain"));
+		Assert.Equal(41, PlayerPrefs.GetInt("Dragontrain"));
+	}
+
+	static readonly string[] events = { "MoveToTarget", "RotateToTarget", "OnAttackPhysic1", "OnAttackPhysic2", "OnPhysicAttackEnd",
+		"OnAttackMagic1", "OnAttackMagic2", "OnMagicAttackEnd", "MoveToStart", "RotateToStart", "RotateStart" };
+
+	[Fact]
+	public void EverySixteenAttacksRunOnTheirMonsterAgainstTheDummy()
+	{
+		var names = new[] { "Dragon", "Phionix", "Salamandra", "Crab", "Sea", "Kappa", "Kelpie", "Murlocoml",
+			"DugBog", "Lucotrus", "Erkling", "Jarvi", "Unicorn", "Pixie", "Festral", "Grindioloy" };
+		Start(() => Buy(names));
+		var elements = new[] { "bFire", "bWater", "bEarth", "bArkan" };
+		for (int i = 0; i < names.Length; i++)
+		{
+			if (i % 4 == 0) Fresh.Run("click " + elements[i / 4]);
+			else Fresh.Run("click ArrowRight", "frames 15");
+			Assert.Equal(names[i], MobCharacteristics.currMob.name);
+			Fresh.Run("click bTrain", "frames 25");
+			var men = Fresh.Get<Animator>("Men");
+			men.integers.Clear();
+			Fresh.Run("click bPhysicAttack");
+			Assert.Equal("phisicAttack", Fresh.Get<Animator>(names[i]).lastTrigger);
+			foreach (var e in events)
+			{
+				if (e == "OnAttackMagic1") Fresh.Run("click bMagicAttack");
+				Fresh.Run($"send {names[i]} {e}", "frames 3");
+				foreach (var shot in Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<MenAttackType>() != null).ToList())
+					Fresh.Run($"send Men OnCollisionEnter {shot.name}");
+			}
+			Assert.Equal("magicAttack", Fresh.Get<Animator>(names[i]).lastTrigger);
+			Assert.True(men.integers.ContainsKey("state"), names[i] + " did not hit the dummy");
+			Fresh.Run("frames 200", "click bTrainBack", "frames 25");
+		}
+	}
+
+	[Fact]
+	public void MinigamePanelSlidesInTheElementsLotsAndPlayingCostsHunger()
+	{
+		Start(() => { Buy("Dragon"); PlayerPrefs.SetFloat("Dragonhungry", 5); PlayerPrefs.SetFloat("Dragonmood", 20); });
+		Fresh.Run("click bMoodUp", "frames 12");
+		Assert.False(Fresh.Any("PanelMinigames").activeSelf);
+
+		Start(() => { Buy("Dragon"); PlayerPrefs.SetFloat("Dragonmood", 20); });
+		Fresh.Run("click bMoodUp");
+		Assert.False(Fresh.Get<Camera>("CameraPet").enabled);
+		Fresh.Run("frames 12");
+		Assert.Equal(Vector3.zero, Player.Find("PanelMinigames").transform.localPosition);
+		Assert.True(Player.Find("LotCrash").activeInHierarchy);
+		Assert.DoesNotContain(Engine.Objects, o => o.name == "LotRunes" && o.activeInHierarchy);
+
+		Fresh.Run("click bInfoCrash");
+		Assert.Equal("Knock the figures down with eight bullets.", Fresh.Text("TextInfo"));
+		Fresh.Run("click bCloseMinigames", "frames 12");
+		Assert.True(Fresh.Get<Camera>("CameraPet").enabled);
+		Assert.False(Fresh.Any("PanelMinigames").activeSelf);
+
+		Fresh.Run("click bMiniGames", "frames 12", "click bPlayPairs");
+		Assert.Equal(95, PlayerPrefs.GetFloat("Dragonhungry"));
+		Assert.Equal("Pairs", Engine.SceneName);
+	}
+
+	[Fact]
+	public void SettingsPanelAndSceneButtons()
+	{
+		Start();
+		Fresh.Run("click bSettings");
+		Assert.True(Player.Find("PanelSetting").activeSelf);
+		Assert.False(Fresh.Get<Button>("bRestart").interactable);
+		Assert.Equal(NGameMenu.NGameMenuState.Pause, NGameMenu.Instance.State);
+		Fresh.Run("click bResume");
+		Assert.False(Fresh.Any("PanelSetting").activeSelf);
+
+		foreach (var (button, scene) in new[] { ("bShop", "Shop"), ("bEnciclopedia", "Enciclopedia"), ("bBattle", "Map") })
+		{
+			Start();
+			Fresh.Run("click " + button);
+			Assert.Equal(scene, Engine.SceneName);
+		}
+	}
+}
