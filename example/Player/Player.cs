@@ -144,7 +144,8 @@ public static class Player
 	static string Show(string name)
 	{
 		var parts = name.Split('#');
-		var go = Engine.Objects.Where(o => o.name == parts[0]).Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault();
+		var named = Engine.Objects.Where(o => o.name == parts[0]).OrderBy(o => !o.activeInHierarchy);
+		var go = named.Skip(parts.Length > 1 ? int.Parse(parts[1]) - 1 : 0).FirstOrDefault();
 		if (go == null) return "no object " + name + "\n";
 		var t = go.transform;
 		var sb = new StringBuilder($"{go.name}: active {go.activeInHierarchy}, position {t.position}, rotation {t.eulerAngles}, scale {t.localScale}\n");
