@@ -119,3 +119,137 @@ public static partial class Scenes
 		game.buttonRepeat = Btn("bRepeat", canvas).gameObject.AddComponent<ButtonAppearDisappear>();
 	}
 }
+
+public static partial class Scenes
+{
+	// ------------------------------------------------------------------ Tap
+
+	/// <summary>A sign prefab; its collider meets the lane buttons' triggers.</summary>
+	static GameObject Sign(string name, TypeSign type, GameObject effect)
+	{
+		var sign = Add<SignMover>(name, prefabs);
+		sign.type = type;
+		sign.prefTrueDestroy = effect;
+		sign.gameObject.AddComponent<Collider>();
+		return sign.gameObject;
+	}
+
+	static void Tap()
+	{
+		MainCamera("Camera", new Vector3(0, 0, -10)).gameObject.AddComponent<JoltBihaviour>();
+		var canvas = Obj("Canvas");
+		var game = Add<TapGameBihaviour>("TapGame");
+		game.menu = Minigame(canvas, "tap");
+		game.textHealsCount = Label("TextHeals", canvas);
+		game.textPointFire = Points(canvas, "TextPointFire");
+		game.textPointWater = Points(canvas, "TextPointWater");
+		game.textPointEarth = Points(canvas, "TextPointEarth");
+		game.textPointArkan = Points(canvas, "TextPointArkan");
+		var creater = game.creater = Add<CreaterBihaviour>("Creater");
+		creater.ways = Enumerable.Range(0, 3).Select(i =>
+		{
+			var lane = Add<SignButtonBihaviour>("Lane" + (i + 1), creater.gameObject);
+			lane.transform.position = new Vector3(3 * i - 3, -3, 0);
+			lane.typeSign = (TypeSign)i;
+			lane.gameBihaviour = game;
+			lane.gameObject.AddComponent<Collider>();
+			lane.gameObject.AddComponent<Button>().onClick.AddListener(lane.Click);
+			for (int p = 0; p < 3; p++) Obj("Lane" + (i + 1) + "Point" + p, lane.gameObject).transform.localPosition = new Vector3(0, 3 + 3 * p, 0);
+			return lane.transform;
+		}).ToArray();
+		var effect = Particles("SignCatch", prefabs).gameObject;
+		creater.prefsSign = new[] { Sign("SignFire", TypeSign.typeFire, effect), Sign("SignWater", TypeSign.typeWater, effect),
+			Sign("SignEarth", TypeSign.typeEarth, effect), Sign("SignArkan", TypeSign.typeArkan, effect) };
+	}
+
+	// ------------------------------------------------------------------ Mill
+
+	/// <summary>A ring prefab whose sectors are tagged "sector".</summary>
+	static GameObject Ring(string name, int sectors)
+	{
+		var ring = Add<CircleMillBihaviour>(name, prefabs);
+		var crash = Particles("SectorCrash", prefabs).gameObject;
+		for (int i = 0; i < sectors; i++)
+		{
+			var sector = Add<SectorBihaviour>("Sector" + (i + 1), ring.gameObject);
+			sector.tag = "sector";
+			sector.transform.localRotation = Quaternion.Euler(0, 0, 360f / sectors * i);
+			sector.spriteCrash = Blank("sectorCrash");
+			sector.prefCrashParticles = crash;
+			sector.gameObject.AddComponent<SpriteRenderer>().sprite = Blank("sector");
+			sector.gameObject.AddComponent<Collider2D>().enabled = false;
+		}
+		return ring.gameObject;
+	}
+
+	static void Mill()
+	{
+		MainCamera("Camera", new Vector3(0, 0, -10)).gameObject.AddComponent<JoltBihaviour>();
+		var canvas = Obj("Canvas");
+		var mill = Add<MillBihaviour>("Mill");
+		mill.menu = Minigame(canvas, "mill");
+		mill.textPoints = Points(canvas, "TextPoints");
+		mill.prefsCircle = new[] { Ring("Ring4", 4), Ring("Ring6", 6) };
+		var gun = mill.gun = Add<GunBihaviour>("Gun");
+		Obj("Gate", gun.gameObject);
+		gun.redyImage = Add<SpriteRenderer>("GunReady", gun.gameObject);
+		gun.redyImage.enabled = false;
+		var bullet = Add<MillBulletBihaviour>("Bullet", prefabs);
+		bullet.tag = "Bullet";
+		bullet.prefParticles = Particles("BulletHit", prefabs).gameObject;
+		bullet.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+		bullet.gameObject.AddComponent<Collider2D>().enabled = false;
+		gun.prefBullet = bullet.gameObject;
+		var mover = gun.gameObject.AddComponent<WindMillGunMoverByBanerDisable>();
+		mover.tPosGunBannerEnable = Obj("GunPosBanner").transform;
+		mover.tPosGunBannerEnable.position = new Vector3(0, -30, 0);
+		mover.tPosGunBannerDisable = Obj("GunPosNoBanner").transform;
+		mover.tPosGunBannerDisable.position = new Vector3(0, -40, 0);
+		Btn("bShot", canvas, mill.Shot);
+	}
+
+	// ------------------------------------------------------------------ Crash
+
+	/// <summary>A figure prefab of target pieces with the camera's place to show it from.</summary>
+	static GameObject Figure(string name, int pieces)
+	{
+		var figure = Add<FigureBihaviour>(name, prefabs);
+		figure.tPosCam = Obj("FigureCam", figure.gameObject).transform;
+		figure.tPosCam.localPosition = new Vector3(0, 0, -10);
+		var boom = Particles("Boom", prefabs).gameObject;
+		for (int i = 0; i < pieces; i++)
+		{
+			var target = Add<TargetBihaviour>("Target" + (i + 1), figure.gameObject);
+			target.transform.localPosition = new Vector3(0, i, 0);
+			target.parent = figure;
+			target.prefBoom = boom;
+			target.gameObject.AddComponent<Rigidbody2D>();
+			target.gameObject.AddComponent<Collider2D>();
+		}
+		return figure.gameObject;
+	}
+
+	static void Crash()
+	{
+		var camera = MainCamera("Camera", new Vector3(0, 0, -10));
+		camera.gameObject.AddComponent<SmoothFollowCrash>();
+		var back = camera.gameObject.AddComponent<BackMover>();
+		back.layers = new[] { Obj("BackFar").transform, Obj("BackNear").transform };
+		back.factors = new[] { 0.2f, 0.5f };
+		var canvas = Obj("Canvas");
+		var game = Add<GameControllerCrash>("GameCrash");
+		game.menu = Minigame(canvas, "crash");
+		game.textPoints = Points(canvas, "TextPoints");
+		game.bulletStock = Add<BulletStockCrash>("BulletStock", canvas);
+		game.bulletStock.icons = Enumerable.Range(1, 8).Select(i => Img("BulletIcon" + i, game.bulletStock.gameObject).gameObject).ToArray();
+		var bullet = Add<BulletBihaviour>("Bullet", prefabs);
+		bullet.tag = "Bullet";
+		bullet.gameObject.AddComponent<Rigidbody2D>();
+		bullet.gameObject.AddComponent<Collider2D>();
+		game.prefBullet = bullet.gameObject;
+		game.tPosBulletStart = Obj("BulletStart").transform;
+		game.tPosFigure = Obj("FigurePlace").transform;
+		game.tPosFigure.position = new Vector3(30, 0, 0);
+		game.prefsFigure = new[] { Figure("Tower", 2), Figure("Wall", 3) };
+	}
+}
