@@ -12,7 +12,7 @@ public class LotShopBihaviour : MonoBehaviour {
 	public string storeId;
 	public Button button;
 
-	void Start() {
+	void Awake() {
 		button.onClick.AddListener(OnPress);
 	}
 

@@ -13,7 +13,7 @@ public class PanelElementBihaviour : MonoBehaviour {
 	public GameObject objLock;
 	public Button button;
 
-	void Start() {
+	void Awake() {
 		monster.Load();
 		objLock.SetActive(!monster.monsterData.isBuy);
 		button.onClick.AddListener(OnPress);
