@@ -261,6 +261,7 @@ public static partial class Scenes
 		mob.state1 = new StateMob { position = Vector3.zero, rotation = Quaternion.identity, lightIntensiv = 1 };
 		mob.state2 = new StateMob { position = new Vector3(4, 0, 2), rotation = Quaternion.Euler(0, 20, 0), lightIntensiv = 0.5f };
 		go.AddComponent<Animator>();
+		go.AddComponent<SoundByAnimation>();
 		var attack = go.AddComponent(attackType);
 		foreach (var f in attackType.GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
