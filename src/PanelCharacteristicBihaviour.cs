@@ -20,6 +20,15 @@ public class PanelCharacteristicBihaviour : MonoBehaviour {
 		bLevelUp.onClick.AddListener(OnPressLevelUp);
 	}
 
+	/// <summary>
+	/// Kept current while shown: training, play and the characteristic timer change the values.
+	/// </summary>
+	void Update() {
+		if (monster != null) {
+			SetCharacteristics(monster);
+		}
+	}
+
 	public void SetCharacteristics(MonsterData data) {
 		monster = data;
 		imHungry.fillAmount = data.hungryPercent / 100f;

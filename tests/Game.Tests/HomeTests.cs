@@ -73,6 +73,7 @@ public class HomeTests
 		var camera = Player.Find("CameraPet").transform;
 		Fresh.Run("click bTrain", "frames 25");
 		Assert.Equal(90, PlayerPrefs.GetFloat("Dragonhungry"));
+		Assert.Equal("90", Fresh.Text("TextHungry"));
 		Assert.True(Vector3.Distance(camera.position, new Vector3(4, 2, -6)) < 0.3f);
 		Assert.True(Fresh.Get<Light>("DirectLight").intensity < 0.65f);
 
