@@ -155,6 +155,7 @@ public class ArcadeTests
 	public void CrashShowsTheFigureShootsAndScoresCrashedPieces()
 	{
 		Play("Crash");
+		Assert.Equal(8, Icons());
 		var camera = Player.Find("Camera").transform;
 		Fresh.Run("frames 40");
 		Assert.Equal(30, camera.position.x, 1);
