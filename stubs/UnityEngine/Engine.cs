@@ -117,8 +117,7 @@ namespace UnityEngine
 				foreach (var o in Tree(go).ToList())
 					foreach (var c in o.components.Where(c => !(c is Transform)).ToList()) DestroyNow(c);
 				go.transform.Detach();
-				foreach (var o in Tree(go).ToList()) o.destroyed = true;
-				foreach (var o in Tree(go).ToList()) { o.transform.destroyed = true; objects.Remove(o); }
+				foreach (var o in Tree(go).ToList()) { o.destroyed = o.transform.destroyed = true; objects.Remove(o); }
 				return;
 			}
 			if (obj is Transform) { DestroyNow(((Component)obj).gameObject); return; }
