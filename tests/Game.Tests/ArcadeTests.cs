@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>The Tap, Mill and Crash minigames, reached from the pet screen.</summary>
 public class ArcadeTests
 {
-	static void Play(string lot, string element = "bFire")
-	{
-		Fresh.Scene();
-		Fresh.Run("click " + element, "click bMiniGames", "frames 12", "click bPlay" + lot);
-		Assert.Equal(lot, Engine.SceneName);
-	}
-
 	static SignMover NextSign(System.Func<SignMover, bool> which)
 	{
 		for (int i = 0; i < 500; i++)
@@ -35,7 +28,7 @@ public class ArcadeTests
 	[Fact]
 	public void TapCatchesFittingSignsAndLosesLivesOnWrongOrMissedOnes()
 	{
-		Play("Tap");
+		Fresh.Play("Tap");
 		var sign = NextSign(s => s.isTrue && s.type != TypeSign.typeArkan);
 		Fresh.Run("click " + Reach(sign));
 		Assert.Equal("1", Fresh.Text("TextPoint" + sign.type.ToString().Substring(4)));
@@ -66,7 +59,7 @@ public class ArcadeTests
 	[Fact]
 	public void TapPausesTheSignsAndRestartsWithFullLives()
 	{
-		Play("Tap");
+		Fresh.Play("Tap");
 		var sign = NextSign(s => !s.isTrue);
 		Fresh.Run("click bPause");
 		var position = sign.transform.position;
@@ -93,7 +86,7 @@ public class ArcadeTests
 	[Fact]
 	public void MillScoresClearedRingsAndEndsOnAStruckSector()
 	{
-		Play("Mill", "bEarth");
+		Fresh.Play("Mill", "bEarth");
 		Assert.Equal(new Vector3(0, -30, 0), Player.Find("Gun").transform.position);
 		Fresh.Run("frames 60");
 		Assert.True(Fresh.Get<SpriteRenderer>("GunReady").enabled);
@@ -127,7 +120,7 @@ public class ArcadeTests
 	[Fact]
 	public void MillPausesTheRingAndRestarts()
 	{
-		Play("Mill", "bEarth");
+		Fresh.Play("Mill", "bEarth");
 		Fresh.Run("frames 60", "click bPause");
 		var ring = Engine.Objects.First(o => o.GetComponent<CircleMillBihaviour>() != null && o.activeInHierarchy).transform;
 		var angle = ring.localEulerAngles.z;
@@ -154,7 +147,7 @@ public class ArcadeTests
 	[Fact]
 	public void CrashShowsTheFigureShootsAndScoresCrashedPieces()
 	{
-		Play("Crash");
+		Fresh.Play("Crash");
 		Assert.Equal(8, Icons());
 		var camera = Player.Find("Camera").transform;
 		Fresh.Run("frames 40");
@@ -183,7 +176,7 @@ public class ArcadeTests
 	[Fact]
 	public void CrashUsesUpTheStockPausesAndRestarts()
 	{
-		Play("Crash");
+		Fresh.Play("Crash");
 		Fresh.Run("frames 160");
 		Pull();
 		Fresh.Run("click bPause");

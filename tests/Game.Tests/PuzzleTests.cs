@@ -8,25 +8,13 @@ using Xunit;
 /// <summary>The Pairs, Plumbing and Runes minigames, reached from the pet screen.</summary>
 public class PuzzleTests
 {
-	/// <summary>Plays the lot from the panel of the element it stands in.</summary>
-	static void Play(string lot, string element = "bFire")
-	{
-		Fresh.Prefs();
-		PlayerPrefs.SetInt("UnicornfirstLoad", 1);
-		PlayerPrefs.SetInt("Unicornbuy", 1);
-		PlayerPrefs.SetFloat("Unicornhungry", 100);
-		Player.Start();
-		Fresh.Run("click " + element, "click bMiniGames", "frames 12", "click bPlay" + lot);
-		Assert.Equal(lot, Engine.SceneName);
-	}
-
 	static string[] Cards(TypeCard type) => Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<CardBihaviour>()?.type == type)
 		.Select(o => o.name).ToArray();
 
 	[Fact]
 	public void PairsScoresMatchesClosesMismatchesAndEndsWhenAllAreFound()
 	{
-		Play("Pairs");
+		Fresh.Play("Pairs");
 		Fresh.Run("frames 100");
 		Assert.Matches("^1[: ]0$", Fresh.Text("TextTime"));
 
@@ -65,7 +53,7 @@ public class PuzzleTests
 	[Fact]
 	public void PairsPausesTimerCardsAndSoundResumesRestartsAndEndsOnTime()
 	{
-		Play("Pairs");
+		Fresh.Play("Pairs");
 		Fresh.Run("frames 150", "click bPause");
 		Assert.True(Player.Find("PanelSetting").activeSelf);
 		var time = Fresh.Text("TextTime").Replace(' ', ':');
@@ -104,7 +92,7 @@ public class PuzzleTests
 	[Fact]
 	public void PlumbingFillsARightSchemeScoresAndBringsTheNext()
 	{
-		Play("Plumbing", "bWater");
+		Fresh.Play("Plumbing", "bWater");
 		Fresh.Run("frames 20");
 		Turn();
 		Fresh.Run("frames 65");
@@ -126,7 +114,7 @@ public class PuzzleTests
 	[Fact]
 	public void PlumbingClockPausesRestartsAndEndsTheGame()
 	{
-		Play("Plumbing", "bWater");
+		Fresh.Play("Plumbing", "bWater");
 		Fresh.Run("frames 20", "click bPause");
 		var line = Fresh.Get<Image>("ProgressLine").fillAmount;
 		Fresh.Run("frames 100");
@@ -149,7 +137,7 @@ public class PuzzleTests
 	[Fact]
 	public void RunesAreShownThenTracedInOrderAndEarlyLiftingStartsOver()
 	{
-		Play("Runes", "bArkan");
+		Fresh.Play("Runes", "bArkan");
 		Fresh.Run("frames 160");
 		Assert.Contains(Engine.Objects, o => o.name == "Torch(Clone)");
 		Fresh.Run("frames 90");
@@ -171,7 +159,7 @@ public class PuzzleTests
 	[Fact]
 	public void RunesNextCostsThePenaltyAndTheClockEndsTheGame()
 	{
-		Play("Runes", "bArkan");
+		Fresh.Play("Runes", "bArkan");
 		Fresh.Run("frames 250");
 		var line = Fresh.Get<Image>("ProgressLine");
 		var before = line.fillAmount;

@@ -28,6 +28,18 @@ static class Fresh
 		Player.Start(name);
 	}
 
+	/// <summary>Plays the lot from the panel of the element it stands in.</summary>
+	public static void Play(string lot, string element = "bFire")
+	{
+		Prefs();
+		PlayerPrefs.SetInt("UnicornfirstLoad", 1);
+		PlayerPrefs.SetInt("Unicornbuy", 1);
+		PlayerPrefs.SetFloat("Unicornhungry", 100);
+		Player.Start();
+		Run("click " + element, "click bMiniGames", "frames 12", "click bPlay" + lot);
+		Assert.Equal(lot, Engine.SceneName);
+	}
+
 	public static string Run(params string[] commands)
 	{
 		var output = "";
