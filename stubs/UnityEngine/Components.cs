@@ -240,7 +240,7 @@ namespace UnityEngine
 				values = new Dictionary<string, object>();
 				if (File.Exists(FileName))
 					foreach (var parts in File.ReadAllLines(FileName).Select(l => l.Split('\t')).Where(p => p.Length == 3))
-						values[parts[0]] = parts[1] == "i" ? int.Parse(parts[2]) : parts[1] == "f" ? float.Parse(parts[2], CultureInfo.InvariantCulture) : (object)parts[2];
+						values[parts[0]] = parts[1] == "i" ? int.Parse(parts[2]) : (object)float.Parse(parts[2], CultureInfo.InvariantCulture);
 				return values;
 			}
 		}
@@ -251,12 +251,10 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Values[key] = value;
 		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static void SetFloat(string key, float value) => Values[key] = value;
-		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-		public static void SetString(string key, string value) => Values[key] = value;
 		public static void DeleteAll() => Values.Clear();
 
 		public static void Save() =>
-			File.WriteAllLines(FileName, All.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"
+			File.WriteAllLines(FileName, All.Select(p => p.Key + "\t" + (p.Value is int ? "i" : "f") + "\t"
 				+ Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
 	}
 }

@@ -209,14 +209,19 @@ namespace UnityEngine
 				invokes.Remove(i);
 				if (i.owner) Send(i.owner, i.method);
 			}
+			DestroyDue();
+			GUI.labels.Clear();
+			Update("OnGUI");
+			EndOfFrame();
+		}
+
+		static void DestroyDue()
+		{
 			foreach (var d in destroys.Where(d => Time.now >= d.due - 1e-6).ToList())
 			{
 				destroys.Remove(d);
 				DestroyNow(d.target);
 			}
-			GUI.labels.Clear();
-			Update("OnGUI");
-			EndOfFrame();
 		}
 
 		/// <summary>Start runs once, before the component's first Update.</summary>
@@ -264,11 +269,7 @@ namespace UnityEngine
 			finally { building = false; }
 			foreach (var go in objects.ToList().Where(o => o.transform.parent == null))
 				ActiveChanged(go, false);
-			foreach (var d in destroys.Where(d => d.due <= Time.now).ToList())
-			{
-				destroys.Remove(d);
-				DestroyNow(d.target);
-			}
+			DestroyDue();
 			RunStarts();
 		}
 
