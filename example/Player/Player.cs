@@ -10,8 +10,8 @@ using UnityEngine.UI;
 
 public static class Player
 {
-	/// <summary>Builds the named scene; a minigame started directly has the pet screen made first,
-	/// so that a pet is chosen.</summary>
+	/// <summary>Builds the named scene; any scene but Home has the pet screen made first (one frame
+	/// of it), so that a pet is chosen.</summary>
 	public static void Start(string scene = "Home")
 	{
 		Engine.SceneBuilder = Scenes.Build;
@@ -31,6 +31,7 @@ public static class Player
 		{
 			if (line.Trim().Length == 0) continue;
 			try { Console.Write(Execute(line)); }
+			catch (ArgumentException e) { Console.WriteLine("error: " + e.Message); }
 			catch (Exception e) { Console.WriteLine("error: " + (e is TargetInvocationException t ? t.InnerException : e)); }
 		}
 		PlayerPrefs.Save();
@@ -77,6 +78,8 @@ public static class Player
 		var button = Find(name).GetComponent<Button>();
 		if (button == null) return name + " has no button\n";
 		if (!button.interactable || !button.enabled) return name + " is not interactable\n";
+		var scale = button.transform.lossyScale;
+		if (scale.x == 0 || scale.y == 0) return name + " cannot be seen\n";
 		button.onClick.Invoke();
 		return "clicked " + name + "\n";
 	}
@@ -87,12 +90,15 @@ public static class Player
 	{
 		var go = Find(name);
 		var sb = new StringBuilder();
-		foreach (var c in go.GetComponents<Component>())
+		// Every argument is made before any method runs, so a refused one runs nothing.
+		var calls = go.GetComponents<Component>()
+			.Select(c => (c, m: c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))))
+			.Where(x => x.m != null)
+			.Select(x => (x.c, x.m, args: arg == null ? new object[0] : new[] { Convert(arg, x.m.GetParameters()[0].ParameterType) }))
+			.ToList();
+		foreach (var (c, m, args) in calls)
 		{
-			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-			if (m == null) continue;
-			var args = arg == null ? new object[0] : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
 			m.Invoke(c, args);
 			sb.Append($"sent {method} to {name} ({c.GetType().Name})\n");
 		}
@@ -110,7 +116,9 @@ public static class Player
 		if (type == typeof(GameObject)) return other;
 		if (type == typeof(Collision)) return new Collision(other);
 		if (type == typeof(Collision2D)) return new Collision2D(other);
-		return other.GetComponent(type);
+		var component = typeof(Component).IsAssignableFrom(type) ? other.GetComponent(type) : null;
+		if (component == null) throw new ArgumentException($"{arg} cannot be handed over as {type.Name}");
+		return component;
 	}
 
 	static string Pointer(string x, string y)

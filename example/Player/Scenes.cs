@@ -36,7 +36,12 @@ public static partial class Scenes
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
 	{
 		var go = new GameObject(name, typeof(RectTransform));
-		if (parent != null) go.transform.parent = parent.transform;
+		if (parent != null)
+		{
+			// As built in the editor: the child keeps its local pose, not its world one.
+			go.transform.parent = parent.transform;
+			(go.transform.localPosition, go.transform.localRotation, go.transform.localScale) = (Vector3.zero, Quaternion.identity, Vector3.one);
+		}
 		go.SetActive(active);
 		return go;
 	}

@@ -7,9 +7,7 @@ namespace AMEvents
 	public static class Ad
 	{
 		public static event Action CrossClicked;
-		public static bool crossEnabled;
-
-		public static void EnableCross(bool enable) => crossEnabled = enable;
+		public static void EnableCross(bool enable) { }
 
 		public static class Interstitial
 		{

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
 
 		/// <summary>Naming typeof(RectTransform) gives the object a RectTransform, as in Unity.</summary>
 		public GameObject(string name, params Type[] components)
@@ -52,7 +51,6 @@ namespace UnityEngine
 				AddComponent(t);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => Engine.SetActive(this, value);
@@ -109,7 +107,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();

@@ -25,7 +25,9 @@ namespace UnityEngine.UI
 	{
 		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 		public Sprite sprite;
-		public float fillAmount = 1f;
+		[SerializeField] float fill = 1f;
+		/// <summary>Kept within 0..1, as in Unity.</summary>
+		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 		public FillMethod fillMethod;
 		public int fillOrigin;
 	}

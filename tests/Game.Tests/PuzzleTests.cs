@@ -100,7 +100,13 @@ public class PuzzleTests
 		Assert.Equal(103, ShopBihaviour.money);
 		Assert.Equal(3, PlayerPrefs.GetInt("waterPoints"));
 		Assert.True(Fresh.Get<Image>("Water3").fillAmount >= 1);
-		Fresh.Run("frames 140");
+		float least = 1;
+		for (int i = 0; i < 140; i++)
+		{
+			Fresh.Run("frames 1");
+			least = System.Math.Min(least, Fresh.Get<Image>("ImSignWater").fillAmount);
+		}
+		Assert.Equal(0, least);
 		Assert.Contains(Engine.Objects, o => o.name == "Shema2(Clone)");
 		Assert.DoesNotContain(Engine.Objects, o => o.name == "Shema1(Clone)");
 
@@ -160,6 +166,7 @@ public class PuzzleTests
 	public void RunesNextCostsThePenaltyAndTheClockEndsTheGame()
 	{
 		Fresh.Play("Runes", "bArkan");
+		Assert.Equal("bNext cannot be seen\n", Fresh.Run("click bNext"));
 		Fresh.Run("frames 250");
 		var line = Fresh.Get<Image>("ProgressLine");
 		var before = line.fillAmount;

@@ -91,8 +91,10 @@ public class ShopTests
 		Assert.Equal(100, ShopBihaviour.money);
 		Assert.Equal("100", Fresh.Text("TextMoney"));
 		Fresh.Run("click bInapArrow", "frames 11", "click bLotNoAds");
-		Assert.False(DDDStoreManager.Instance.nonconsumables[0].bought);
 		Assert.False(AMEvents.Ad.Banner.IsAdDisabled());
+		// The host cannot hand the store's item over, so it cannot pay in the store's place.
+		Assert.Throws<System.ArgumentException>(() => Fresh.Run("send LotGoldLarge OnBought Shop"));
+		Assert.Equal(100, ShopBihaviour.money);
 	}
 
 	[Fact]
@@ -100,7 +102,10 @@ public class ShopTests
 	{
 		Fresh.Scene();
 		ShopBihaviour.money = 120;
-		Fresh.Run("click bEnciclopedia", "click LotUnicorn", "frames 11");
+		Fresh.Run("click bEnciclopedia");
+		Assert.Equal("bBuy cannot be seen\n", Fresh.Run("click bBuy"));
+		Fresh.Run("click LotUnicorn", "frames 11");
+		Assert.Equal(new Vector3(1.01f, 1.01f, 1), Player.Find("bBuy").transform.lossyScale);
 		Assert.Equal("50", Fresh.Text("TextPrice"));
 		Assert.Equal("Unicorn", Fresh.Text("TextHeader"));
 		Assert.Equal("Unicorn", Fresh.Get<RawImage>("BuyPicture").texture.name);
