@@ -85,6 +85,7 @@ public static partial class Scenes
 		game.particleSysterms = new[] { Particles("Splash", canvas) };
 		game.rectForShema = (RectTransform)Obj("ShemaPlace", canvas).transform;
 		game.audioWater = Add<AudioSource>("AudioWater");
+		game.audioWater.playOnAwake = false;
 		game.audioWater.clip = Audio("water", 3);
 		game.objMasSmemes = new[]
 		{

@@ -218,7 +218,7 @@ public static partial class Scenes
 			menPosition = new Vector3(4, 0, 5), menRotation = Quaternion.Euler(0, 180, 0), nameSoundMelody = "train" };
 
 		var panel = hug.panelCharacteristics = Characteristics(canvas);
-		var train = hug.trainController = Add<TrainController>("TrainController");
+		var train = hug.trainController = Add<TrainController>("TrainController", trainUi);
 		train.men = men;
 		train.panelCharacteristics = panel;
 		train.bPhysicAttack = Btn("bPhysicAttack", trainUi);
@@ -227,6 +227,7 @@ public static partial class Scenes
 		var info = hug.panelInfo = Add<PanelInfo>("PanelInfo", canvas);
 		info.panel = Obj("PanelInfoWindow", info.gameObject, false);
 		info.textInfo = Label("TextInfo", info.panel);
+		Btn("bCloseInfo", info.panel, info.HideInfo);
 
 		hug.panelMinigames = Minigames(canvas);
 		hug.menu = Menu(canvas);
@@ -240,7 +241,7 @@ public static partial class Scenes
 	{
 		var men = Add<MenBihaviour>("Men", null, false);
 		men.transform.position = new Vector3(0, 0, 5);
-		men.gameObject.AddComponent<AudioSource>();
+		men.gameObject.AddComponent<AudioSource>().playOnAwake = false;
 		men.gameObject.AddComponent<Animator>();
 		men.clips = Clips(1, "fire", "crabHit", "kelpieHit", "grindyHit", "wind", "lucotrusHit", "murlocomlHit", "erklingHit", "pixieHit");
 		men.aimPos = Obj("AimPos", men.gameObject).transform;

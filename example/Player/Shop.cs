@@ -14,11 +14,12 @@ public static partial class Scenes
 		};
 	}
 
-	static Transform Lot(string name, GameObject parent, TypePurchase type, int price, int count = 0, string storeId = null)
+	static Transform Lot(string name, GameObject parent, TypePurchase type, int price, string info, int count = 0, string storeId = null)
 	{
 		var lot = Add<LotShopBihaviour>(name, parent);
 		(lot.type, lot.price, lot.count, lot.storeId) = (type, price, count, storeId);
 		lot.button = Btn("b" + name, lot.gameObject);
+		Btn("bInfo" + name, lot.gameObject, () => ShopBihaviour.instance.ShowInfo(info));
 		return lot.transform;
 	}
 
@@ -33,6 +34,7 @@ public static partial class Scenes
 		shop.panelInfo = Add<PanelInfo>("PanelInfo", canvas);
 		shop.panelInfo.panel = Obj("PanelInfoWindow", shop.panelInfo.gameObject, false);
 		shop.panelInfo.textInfo = Label("TextInfo", shop.panelInfo.panel);
+		Btn("bCloseInfo", shop.panelInfo.panel, shop.HidenInfo);
 		Btn("bHome", canvas, () => CustomLevelLoader.LoadLevel("Home"));
 
 		var tabs = Add<ShopPanelButtonBihaviour>("Tabs", canvas);
@@ -43,15 +45,15 @@ public static partial class Scenes
 		tabs.tCurrPanel = tabs.objPanelEat.transform;
 		tabs.tPrevPanel = tabs.objPanelPotion.transform;
 		tabs.tPrevPanel.localPosition = new Vector3(0, 300, 0);
-		Lot("LotEat", tabs.objPanelEat, TypePurchase.eat, 10, 20);
+		Lot("LotEat", tabs.objPanelEat, TypePurchase.eat, 10, "Food: fills your pet's hunger by 20.", 20);
 
 		var potions = Add<PanelPotionBihaviour>("Potions", tabs.objPanelPotion);
 		(potions.posLeft, potions.posRight) = (new Vector3(-600, 0, 0), new Vector3(600, 0, 0));
 		potions.mastLot = new[]
 		{
-			Lot("LotPotionAll", potions.gameObject, TypePurchase.potionAll, 50), Lot("LotPotionFire", potions.gameObject, TypePurchase.potionFire, 20),
-			Lot("LotPotionWater", potions.gameObject, TypePurchase.potionWater, 20), Lot("LotPotionEarth", potions.gameObject, TypePurchase.potionEarth, 20),
-			Lot("LotPotionArkan", potions.gameObject, TypePurchase.potionArkan, 20),
+			Lot("LotPotionAll", potions.gameObject, TypePurchase.potionAll, 50, "Doubles the points of every element for 5 minutes."), Lot("LotPotionFire", potions.gameObject, TypePurchase.potionFire, 20, "Doubles the fire points for 5 minutes."),
+			Lot("LotPotionWater", potions.gameObject, TypePurchase.potionWater, 20, "Doubles the water points for 5 minutes."), Lot("LotPotionEarth", potions.gameObject, TypePurchase.potionEarth, 20, "Doubles the earth points for 5 minutes."),
+			Lot("LotPotionArkan", potions.gameObject, TypePurchase.potionArkan, 20, "Doubles the arkan points for 5 minutes."),
 		};
 		foreach (var lot in potions.mastLot.Skip(1)) lot.localPosition = potions.posRight;
 		potions.tCurr = potions.mastLot[0];
@@ -63,10 +65,10 @@ public static partial class Scenes
 		pages.next = (RectTransform)Obj("PageNoAds", pages.gameObject).transform;
 		pages.next.localPosition = new Vector3(700, 0, 0);
 		pages.btnArrow = Btn("bInapArrow", tabs.objPanelInap);
-		Lot("LotGoldSmall", pages.curr.gameObject, TypePurchase.purchaseGoldSmall, 0, 100, "goldSmall");
-		Lot("LotGoldMedium", pages.curr.gameObject, TypePurchase.purchaseGoldMedium, 0, 500, "goldMedium");
-		Lot("LotGoldLarge", pages.curr.gameObject, TypePurchase.purchaseGoldLarge, 0, 1000, "goldLarge");
-		Lot("LotNoAds", pages.next.gameObject, TypePurchase.purchaseAdvertNot, 0);
+		Lot("LotGoldSmall", pages.curr.gameObject, TypePurchase.purchaseGoldSmall, 0, "100 coins.", 100, "goldSmall");
+		Lot("LotGoldMedium", pages.curr.gameObject, TypePurchase.purchaseGoldMedium, 0, "500 coins.", 500, "goldMedium");
+		Lot("LotGoldLarge", pages.curr.gameObject, TypePurchase.purchaseGoldLarge, 0, "1000 coins.", 1000, "goldLarge");
+		Lot("LotNoAds", pages.next.gameObject, TypePurchase.purchaseAdvertNot, 0, "No more ads.");
 
 		var ads = Add<WanderingPanelAds>("WanderingPanelAds", canvas);
 		ads.tPanelNoConnect = Obj("PanelNoConnect", canvas).transform;

@@ -22,6 +22,8 @@ namespace UnityEngine
 		[SerializeField] AudioClip audioClip;
 		public float volume = 1f;
 		public float spatialBlend;
+		/// <summary>Plays the clip when the object wakes, after the scripts' Awake.</summary>
+		public bool playOnAwake = true;
 		bool playing;
 		float position;
 		double since;

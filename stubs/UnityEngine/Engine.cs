@@ -87,14 +87,22 @@ namespace UnityEngine
 			ActiveChanged(go, was);
 		}
 
-		/// <summary>An object that becomes active gets Awake (the first time) and OnEnable; one that
-		/// becomes inactive gets OnDisable and loses its coroutines.</summary>
-		internal static void ActiveChanged(GameObject go, bool wasActive)
+		/// <summary>An object that becomes active gets Awake (the first time) and OnEnable, then its
+		/// audio sources play on awake; one that becomes inactive gets OnDisable and loses its
+		/// coroutines.</summary>
+		internal static void ActiveChanged(GameObject go, bool wasActive, bool playOnAwake = true)
 		{
 			if (building || go.activeInHierarchy == wasActive) return;
 			foreach (var o in Tree(go).ToList())
 				foreach (var b in Behaviours(o))
 					if (wasActive) Disable(b); else Wake(b);
+			if (!wasActive && playOnAwake) PlayOnAwake(go);
+		}
+
+		static void PlayOnAwake(GameObject go)
+		{
+			foreach (var source in Tree(go).Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<AudioSource>()))
+				if (source.playOnAwake) source.Play();
 		}
 
 		internal static void KeepOnLoad(Object target)
@@ -267,8 +275,9 @@ namespace UnityEngine
 			building = true;
 			try { SceneBuilder?.Invoke(name); }
 			finally { building = false; }
-			foreach (var go in objects.ToList().Where(o => o.transform.parent == null))
-				ActiveChanged(go, false);
+			var roots = objects.ToList().Where(o => o.transform.parent == null).ToList();
+			foreach (var go in roots) ActiveChanged(go, false, false);
+			foreach (var go in roots.Where(o => o.activeInHierarchy && !o.keepOnLoad)) PlayOnAwake(go);
 			DestroyDue();
 			RunStarts();
 		}

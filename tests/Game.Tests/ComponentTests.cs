@@ -33,6 +33,7 @@ public class ComponentTests
 	{
 		Fresh.Scene();
 		var sound = SoundController.instance;
+		Assert.True(sound.sourceMainMelody.isPlaying);
 		sound.Play("eat");
 		sound.Play("coins");
 		Assert.Equal(new[] { "eat", "coins" }, sound.masSources.Take(2).Select(s => s.clip.name));
@@ -46,6 +47,13 @@ public class ComponentTests
 
 		Fresh.Run("send Dragon PlaySound roar");
 		Assert.Contains(sound.masSources, s => s.isPlaying && s.clip.name == "roar" && s.clip.length == 0.5f);
+
+		Fresh.Run("frames 25", "click bTrainBack", "frames 50");
+		var left = sound.sourceMainMelody.time;
+		Fresh.Run("click bShop", "click bHome");
+		var melody = SoundController.instance.sourceMainMelody;
+		Assert.True(melody.isPlaying);
+		Assert.Equal(left, melody.time, 2);
 	}
 
 	[Fact]

@@ -92,6 +92,18 @@ public class HomeTests
 		Assert.Equal(41, PlayerPrefs.GetInt("Dragontrain"));
 	}
 
+	[Fact]
+	public void SlowDamageEndsWithTheTrainingAndCreditsOnlyTheMonsterThatTrained()
+	{
+		Start();
+		Fresh.Run("click bTrain", "frames 25", "click bMagicAttack", "send Dragon OnAttackMagic1", "frames 2",
+			"send Dragon OnMagicAttackEnd", "click bTrainBack", "frames 25");
+		var trained = PlayerPrefs.GetInt("Dragontrain");
+		Fresh.Run("click bWater", "frames 300");
+		Assert.Equal(0, PlayerPrefs.GetInt("Seatrain"));
+		Assert.Equal(trained, PlayerPrefs.GetInt("Dragontrain"));
+	}
+
 	static readonly string[] events = { "MoveToTarget", "RotateToTarget", "OnAttackPhysic1", "OnAttackPhysic2", "OnPhysicAttackEnd",
 		"OnAttackMagic1", "OnAttackMagic2", "OnMagicAttackEnd", "MoveToStart", "RotateToStart", "RotateStart" };
 
@@ -142,6 +154,8 @@ public class HomeTests
 
 		Fresh.Run("click bInfoCrash");
 		Assert.Equal("Knock the figures down with eight bullets.", Fresh.Text("TextInfo"));
+		Fresh.Run("click bCloseInfo");
+		Assert.False(Fresh.Any("PanelInfoWindow").activeSelf);
 		Fresh.Run("click bCloseMinigames", "frames 12");
 		Assert.True(Fresh.Get<Camera>("CameraPet").enabled);
 		Assert.False(Fresh.Any("PanelMinigames").activeSelf);

@@ -39,9 +39,9 @@ public class ShopTests
 		Assert.Equal(Vector3.zero, Player.Find("PageNoAds").transform.localPosition);
 		Assert.True(Fresh.Get<Button>("bInapArrow").interactable);
 
-		Fresh.Run("send Shop ShowInfo Potions", "frames 1");
-		Assert.Equal("Potions", Fresh.Text("TextInfo"));
-		Fresh.Run("send Shop HidenInfo");
+		Fresh.Run("click bInfoLotNoAds");
+		Assert.Equal("No more ads.", Fresh.Text("TextInfo"));
+		Fresh.Run("click bCloseInfo");
 		Assert.False(Fresh.Any("PanelInfoWindow").activeSelf);
 	}
 
