@@ -15,8 +15,9 @@ public class CharacteristicTimer : MonoBehaviour {
 	public float potionTime = 300;
 	public Text textPotion;
 
-	float timeCorrection;
-	TypeElements element;
+	// Kept across scene loads: the period counts play in every scene, and the chosen element stays.
+	static float timeCorrection;
+	static TypeElements element;
 
 	static readonly string[] potionKeys = { "potionFire", "potionWater", "potionEarth", "potionArkan" };
 

@@ -218,6 +218,8 @@ public class RuneGameBihaviour : MonoBehaviour
         MobCharacteristics.currMob.AddHungry(-5);
         MobCharacteristics.currMob.AddMoodPercent(5);
         MobCharacteristics.currMob.Save();
+        countScores = 0;
+        textScores.text = countScores.ToString();
         ShowRunes(1);
     }
 }

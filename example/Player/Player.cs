@@ -166,6 +166,7 @@ public static class Player
 				Button x => $"button interactable {x.interactable}",
 				AudioSource x => $"audio {(x.clip ? x.clip.name : "none")} playing {x.isPlaying} time {x.time:0.##} volume {x.volume:0.##} enabled {x.enabled}",
 				ParticleSystem x => $"particles playing {x.isPlaying} count {x.particleCount}",
+				UIPopupList x => $"popup value {x.value} of {string.Join(", ", x.items)}",
 				Animator x => $"animator trigger {x.lastTrigger} " + string.Join(" ", x.integers.Select(i => i.Key + "=" + i.Value)),
 				Camera x => $"camera enabled {x.enabled}",
 				Light x => $"light intensity {x.intensity:0.##}",

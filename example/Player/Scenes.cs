@@ -65,6 +65,14 @@ public static partial class Scenes
 		return label;
 	}
 
+	/// <summary>A caption whose text is a key of the language table, translated when it wakes.</summary>
+	static Text Caption(string name, GameObject parent, string key)
+	{
+		var label = Label(name, parent, key);
+		label.gameObject.AddComponent<LocalizeUIText>();
+		return label;
+	}
+
 	static Image Img(string name, GameObject parent, bool active = true)
 	{
 		var image = Add<Image>(name, parent, active);
@@ -97,6 +105,7 @@ public static partial class Scenes
 		menu.objButtonPause = menu.bPause.gameObject;
 		var setting = Obj("PanelSetting", canvas, false);
 		menu.panelSetting = setting;
+		Caption("CaptionSettings", setting, "SETTINGS");
 		menu.bResume = Btn("bResume", setting);
 		menu.bHome = Btn("bHome", setting);
 		menu.bSound = Btn("bSound", setting);
@@ -178,7 +187,7 @@ public static partial class Scenes
 		hug.objsArrows = new[] { Btn("ArrowLeft", menuUi, hug.PressLeftArrow).gameObject, Btn("ArrowRight", menuUi, hug.PressRightArrow).gameObject };
 		Btn("bTrain", menuUi, hug.TryTrain);
 		Btn("bMiniGames", menuUi, hug.PressMiniGame);
-		Btn("bShop", menuUi, hug.OnGoShop);
+		Caption("CaptionShop", Btn("bShop", menuUi, hug.OnGoShop).gameObject, "SHOP");
 		Btn("bEnciclopedia", menuUi, hug.OnGoEciclopedia);
 		Btn("bBattle", menuUi, hug.OnPressButtle);
 		Btn("bSettings", menuUi, hug.OnPressSetting);
@@ -232,6 +241,7 @@ public static partial class Scenes
 		hug.panelMinigames = Minigames(canvas);
 		hug.menu = Menu(canvas);
 		hug.menu.objButtonPause.SetActive(false);
+		Add<LanguageSelection>("Language", hug.menu.panelSetting);
 		Timer(canvas);
 		Sound("menu", "train");
 	}
@@ -333,7 +343,7 @@ public static partial class Scenes
 				lot.gameSceneName = game.scene;
 				lot.textInfo = game.info;
 				Btn("bInfo" + game.scene, lot.gameObject, lot.PressInfo);
-				Btn("bPlay" + game.scene, lot.gameObject, lot.PressPlay);
+				Caption("CaptionPlay" + game.scene, Btn("bPlay" + game.scene, lot.gameObject, lot.PressPlay).gameObject, "PLAY");
 			}
 		}
 		(panel.objLotsFire, panel.objLotsWater, panel.objLotsEarth, panel.objLotsArkan) = (lots[0], lots[1], lots[2], lots[3]);

@@ -36,6 +36,7 @@ public static partial class Scenes
 		shop.panelInfo.textInfo = Label("TextInfo", shop.panelInfo.panel);
 		Btn("bCloseInfo", shop.panelInfo.panel, shop.HidenInfo);
 		Btn("bHome", canvas, () => CustomLevelLoader.LoadLevel("Home"));
+		Caption("CaptionShop", canvas, "SHOP");
 
 		var tabs = Add<ShopPanelButtonBihaviour>("Tabs", canvas);
 		(tabs.buttonEat, tabs.buttonPotion, tabs.buttonInap) = (Tab("bTabEat", canvas), Tab("bTabPotion", canvas), Tab("bTabInap", canvas));

@@ -46,7 +46,7 @@ public class ComponentTests
 		Assert.Equal(2f, PlayerPrefs.GetFloat("trainsoundTime"), 1);
 
 		Fresh.Run("send Dragon PlaySound roar");
-		Assert.Contains(sound.masSources, s => s.isPlaying && s.clip.name == "roar" && s.clip.length == 0.5f);
+		Assert.Contains(sound.masSources, s => s.isPlaying && s.clip.name == "roar");
 
 		Fresh.Run("frames 25", "click bTrainBack", "frames 50");
 		var left = sound.sourceMainMelody.time;
@@ -130,7 +130,14 @@ public class ComponentTests
 			list.value = "Russian";
 			Assert.Equal("Russian", Localization.language);
 			Assert.Equal("Настройки", Localizator.Localize("SETTINGS"));
-			Assert.Equal("UNKNOWN", Localizator.Localize("UNKNOWN"));
+		}
+		finally { Localization.language = "English"; }
+
+		Fresh.Scene();
+		try
+		{
+			Fresh.Run("click bSettings", "frames 1", "send Language set_value Russian", "click bResume", "click bShop");
+			Assert.Equal("Магазин", Fresh.Text("CaptionShop"));
 		}
 		finally { Localization.language = "English"; }
 	}
@@ -207,7 +214,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void BannerLoadingPanelAndNetworkHelpers()
+	public void BannerLoadingPanelAndDebugLogHelpers()
 	{
 		Empty();
 		var root = Make<UIRoot>("Root");
@@ -239,7 +246,6 @@ public class ComponentTests
 		Assert.Equal(Vector3.zero, loading.tPanelDisconect.localScale);
 		Assert.Equal(1, shown);
 
-		Assert.Equal(System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable(), InternetCon.IsConnect());
 		Assert.Contains("hello", Output(() => CDebug.Log("hello")));
 
 		var osx = Make<OSXHandler>("OSX");

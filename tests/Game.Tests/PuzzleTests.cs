@@ -160,6 +160,14 @@ public class PuzzleTests
 		Fresh.Run("frames 30");
 		Assert.Equal("2", Fresh.Text("TextScores"));
 		Assert.Equal(101, ShopBihaviour.money);
+
+		Fresh.Run("click bPause", "click bRestart", "frames 250");
+		Assert.Equal("0", Fresh.Text("TextScores"));
+		rune = Shown().masPoints;
+		Fresh.Run($"send Point{rune[0]} OnDown", "frames 1");
+		foreach (var p in rune) Fresh.Run($"send Point{p} OnEnter");
+		Fresh.Run("frames 30");
+		Assert.Equal("2", Fresh.Text("TextScores"));
 	}
 
 	[Fact]

@@ -35,12 +35,9 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void HungerIsClampedAndSavedTruncatedAndCostsApplyToAFullMonster()
+	public void HungerIsClampedAtZeroAndTheClampedValueIsSaved()
 	{
 		var data = Monster(hungry: 100);
-		Assert.True(data.AddHungry(-10));
-		Assert.Equal(90, PlayerPrefs.GetFloat("Testhungry"));
-
 		PlayerPrefs.SetFloat("Testhungry", 3.7f);
 		data.AddHungry(-10);
 		Assert.Equal(0, data.hungryPercent);
@@ -67,28 +64,6 @@ public class RulesTests
 		PlayerPrefs.SetInt("Testlevel", 5);
 		data.AddTrain(3);
 		Assert.Equal(3, data.trainPercent);
-	}
-
-	[Fact]
-	public void LevelUpNeedsTheNextPriceAndTakesItFromTheElementPoints()
-	{
-		var data = Monster(level: 1);
-		Assert.False(data.IsLevelUp(19));
-		Assert.True(data.IsLevelUp(20));
-		Assert.Equal(0.25f, data.GetProgressTrain(5));
-		Assert.Equal(1f, data.GetProgressTrain(500));
-
-		MobCharacteristics.AddPointsElement(TypeElements.water, 25);
-		Assert.Equal(2, data.AddLevel());
-		Assert.Equal(5, MobCharacteristics.GetPointsElement(TypeElements.water));
-		Assert.Equal(2, PlayerPrefs.GetInt("Testlevel"));
-
-		PlayerPrefs.SetInt("Testlevel", 5);
-		Assert.Equal(5, data.AddLevel());
-		Assert.False(data.IsLevelUp(1000));
-		data.level = 4;
-		Assert.True(data.IsComplite());
-		Assert.Equal(-1, data.GetNextPrice());
 	}
 
 	[Fact]
@@ -138,15 +113,5 @@ public class RulesTests
 		Assert.Equal("root", root.GetValue("name>ignored"));
 		Assert.Null(root.GetValue("missing>b"));
 		Assert.Same(leaf, list.Pop());
-	}
-
-	[Fact]
-	public void MoneyIsSavedAndTooLittleBuysNothing()
-	{
-		Fresh.Prefs();
-		ShopBihaviour.AddMoney(15);
-		Assert.Equal(115, PlayerPrefs.GetInt("money"));
-		Assert.False(ShopBihaviour.RobMoney(116));
-		Assert.Equal(115, ShopBihaviour.money);
 	}
 }

@@ -19,6 +19,8 @@ static class Fresh
 		foreach (var name in new[] { "iterElement", "oldIterElement", "lastIterElement" })
 			typeof(HugBihaviour).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
 		typeof(HugBihaviour).GetField("f", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(CharacteristicTimer).GetField("timeCorrection", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
+		typeof(CharacteristicTimer).GetField("element", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, TypeElements.fire);
 	}
 
 	/// <summary>Loads the scene the way the player does.</summary>

@@ -142,6 +142,17 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void CharacteristicTimerCountsPlayAcrossScenesAndKeepsTheChosenElement()
+	{
+		Fresh.Scene();
+		Fresh.Run("click bWater", "frames 2500", "click bShop", "frames 510");
+		Assert.Equal(99, PlayerPrefs.GetFloat("Seahungry"));
+		PlayerPrefs.SetFloat("potionWater", 100);
+		Fresh.Run("frames 1");
+		Assert.Equal("1:40", Fresh.Text("TextPotion"));
+	}
+
+	[Fact]
 	public void NoAdsWithoutTheStoreShowsNoConnectAndClosingItShowsAPausingInterstitial()
 	{
 		Shop();
