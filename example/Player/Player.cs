@@ -116,7 +116,7 @@ public static class Player
 		if (type == typeof(GameObject)) return other;
 		if (type == typeof(Collision)) return new Collision(other);
 		if (type == typeof(Collision2D)) return new Collision2D(other);
-		var component = typeof(Component).IsAssignableFrom(type) ? other.GetComponent(type) : null;
+		var component = other.GetComponent(type);
 		if (component == null) throw new ArgumentException($"{arg} cannot be handed over as {type.Name}");
 		return component;
 	}

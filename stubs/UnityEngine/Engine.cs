@@ -101,7 +101,7 @@ namespace UnityEngine
 
 		static void PlayOnAwake(GameObject go)
 		{
-			foreach (var source in Tree(go).Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<AudioSource>()))
+			foreach (var source in Tree(go).SelectMany(o => o.GetComponents<AudioSource>()))
 				if (source.playOnAwake) source.Play();
 		}
 
@@ -277,7 +277,7 @@ namespace UnityEngine
 			finally { building = false; }
 			var roots = objects.ToList().Where(o => o.transform.parent == null).ToList();
 			foreach (var go in roots) ActiveChanged(go, false, false);
-			foreach (var go in roots.Where(o => o.activeInHierarchy && !o.keepOnLoad)) PlayOnAwake(go);
+			foreach (var go in roots.Where(o => !o.keepOnLoad)) PlayOnAwake(go);
 			DestroyDue();
 			RunStarts();
 		}

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-
 		/// <summary>Naming typeof(RectTransform) gives the object a RectTransform, as in Unity.</summary>
 		public GameObject(string name, params Type[] components)
 		{

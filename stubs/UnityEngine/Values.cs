@@ -182,7 +182,6 @@ namespace UnityEngine
 			else { var s = Math.Sqrt(1 + m22 - m00 - m11) * 2; qw = (m10 - m01) / s; qx = (m02 + m20) / s; qy = (m12 + m21) / s; qz = s / 4; }
 			return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
 		}
-
 	}
 
 	public struct Color
