@@ -74,8 +74,10 @@ namespace UnityEngine
 			if (!building && c is MonoBehaviour b) Wake(b);
 		}
 
+		/// <summary>An audio source stops when disabled and plays on being enabled, as on awake.</summary>
 		internal static void EnabledChanged(Behaviour c)
 		{
+			if (!building && c is AudioSource a) { if (!a.enabled) a.Stop(); else if (a.playOnAwake) a.Play(); }
 			if (building || !(c is MonoBehaviour b) || !b.awoken || !b.gameObject.activeInHierarchy) return;
 			if (b.enabled) Wake(b); else if (b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
 		}

@@ -71,6 +71,8 @@ public class ComponentTests
 		Fresh.Run("click bSound", "click bResume", "frames 1");
 		Assert.False(ambient.enabled);
 		Assert.False(UserSettings.SoundEnabled);
+		Fresh.Run("click bPause", "frames 1", "click bSound", "click bResume", "frames 1");
+		Assert.True(ambient.isPlaying);
 
 		var delayed = Make<CustomAudioSource>("Delayed");
 		delayed.GetComponent<AudioSource>().clip = AudioClip.Create("bell", 1000, 1, 1000, false);
