@@ -67,9 +67,9 @@ public class AttackCrab : MonoBehaviour, IAttack {
 	public void OnAttackMagic2(){
 	}
 	public void OnPhysicAttackEnd(){
-		eventEndPhysicAttack ();
+		eventEndPhysicAttack?.Invoke();
 	}
 	public void OnMagicAttackEnd(){
-		eventEndMagicAttack ();
+		eventEndMagicAttack?.Invoke();
 	}
 }

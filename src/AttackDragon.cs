@@ -55,7 +55,7 @@ public class AttackDragon : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
@@ -64,6 +64,6 @@ public class AttackDragon : MonoBehaviour, IAttack
         // callback runs.
         men.OnFireStop();
         particleMagic.Stop();
-        eventEndMagicAttack();
+        eventEndMagicAttack?.Invoke();
     }    
 }

@@ -57,14 +57,14 @@ public class AttackDugBog : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
     {
-        // The effect stops before the callback runs; MagicAttack must have stored the callback.
+        // The effect stops before the callback runs, if MagicAttack stored one.
         effectMagic.Stop();
-        eventEndMagicAttack();
+        eventEndMagicAttack?.Invoke();
     }
 
     void MoveToTarget()
@@ -88,5 +88,6 @@ public class AttackDugBog : MonoBehaviour, IAttack
             // step.
             k += .12f;
         }
+        transform.position = end;
     }
 }

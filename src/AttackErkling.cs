@@ -121,8 +121,8 @@ public class AttackErkling : MonoBehaviour, IAttack
 	private IEnumerator MoveCarutine(float speed, Vector3 start, Vector3 end)
 	{
 
-		// k advances by speed each frame: 0.04 takes about 26 frames and 0.05 about 21. There is
-		// no snap to end, so the last position is the last k that did not pass 1.
+		// k advances by speed each frame: 0.04 takes about 26 frames and 0.05 about 21. The line
+		// after the loop then sets the exact end.
 		float k = 0;
 		while (k <= 1)
 		{
@@ -132,6 +132,7 @@ public class AttackErkling : MonoBehaviour, IAttack
 
 			k += speed;
 		}
+		transform.position = end;
 	}
 
 }

@@ -64,12 +64,12 @@ public class AttackFestral : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
     {
-        eventEndMagicAttack();
+        eventEndMagicAttack?.Invoke();
     }
 
     void MoveToTarget()
@@ -92,5 +92,6 @@ public class AttackFestral : MonoBehaviour, IAttack
             yield return true;
             k += .08f;
         }
+        transform.position = end;
     }
 }

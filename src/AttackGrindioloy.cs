@@ -100,13 +100,14 @@ public class AttackGrindioloy : MonoBehaviour,IAttack {
 
     IEnumerator MoveCarutine(Vector3 start, Vector3 end)
     {
-        // Eleven steps of 0.1, one per frame; float drift may skip k=1, so the end position is not
-        // guaranteed exactly.
+        // Eleven steps of 0.1, one per frame; float drift may skip k=1, so the line after the
+        // loop sets the exact end.
         for(float k=0;k<=1f;k+=0.1f)
         {
             transform.position = Vector3.Lerp(start, end, k);
             yield return true;
         }
+        transform.position = end;
     }
 	
 #endregion

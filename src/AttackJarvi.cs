@@ -58,13 +58,12 @@ public class AttackJarvi : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
     {
-        // Invoked unchecked; MagicAttack must have stored a callback first.
-        eventEndMagicAttack();
+        eventEndMagicAttack?.Invoke();
     }
 
     void MoveToTarget()
@@ -87,5 +86,6 @@ public class AttackJarvi : MonoBehaviour, IAttack
             // Steps 0.08 per frame: 13 frames, with k running from 0 to 0.96.
             k += .08f;
         }
+        transform.position = end;
     }
 }

@@ -46,10 +46,10 @@ public class AttackKappa : MonoBehaviour, IAttack {
 	public void OnAttackMagic2(){
 	}
 	public void OnPhysicAttackEnd(){
-		eventEndPhysicAttack ();
+		eventEndPhysicAttack?.Invoke();
 	}
 	public void OnMagicAttackEnd(){
-		eventEndMagicAttack ();
+		eventEndMagicAttack?.Invoke();
 	}
 	void MoveToTarget(){ 
 		StartCoroutine (MoveCarutine (transform.position, posTarget.position));
@@ -65,5 +65,6 @@ public class AttackKappa : MonoBehaviour, IAttack {
 			// k = 0, 0.05, ... spreads the move over about 21 frames.
 			k += 0.05f;
 		}
+		transform.position = end;
 	}
 }

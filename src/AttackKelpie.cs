@@ -40,10 +40,10 @@ public class AttackKelpie : MonoBehaviour, IAttack {
 	public void OnAttackMagic2(){  
 	}
 	public void OnPhysicAttackEnd(){
-		eventEndPhysicAttack ();
+		eventEndPhysicAttack?.Invoke();
 	}
 	public void OnMagicAttackEnd(){
-		eventEndMagicAttack ();
+		eventEndMagicAttack?.Invoke();
 	}
 	void MoveToTarget(){ 
 		StartCoroutine (MoveCarutine (transform.position, posTarget.position));
@@ -59,5 +59,6 @@ public class AttackKelpie : MonoBehaviour, IAttack {
 			// Steps k = 0, 0.08, ..., 0.96: 13 frames, the last at k = 0.96.
 			k += 0.08f;
 		}
+		transform.position = end;
 	}
 }

@@ -56,12 +56,12 @@ public class AttackLucotrus : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
     {
-        eventEndMagicAttack();
+        eventEndMagicAttack?.Invoke();
     }
 
     void RotateStart()

@@ -76,12 +76,12 @@ public class AttackMurlocoml : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
     {
-        eventEndMagicAttack();
+        eventEndMagicAttack?.Invoke();
     }
 
     void MoveToTarget()
@@ -104,5 +104,6 @@ public class AttackMurlocoml : MonoBehaviour, IAttack
             yield return true;
             k += speed;
         }
+        transform.position = end;
     }
 }

@@ -49,10 +49,10 @@ public class AttackPhionix : MonoBehaviour, IAttack {
 	public void OnAttackMagic2(){
 	}
 	public void OnMagicAttackEnd(){
-		eventEndMagicAttack ();
+		eventEndMagicAttack?.Invoke();
 	}
 	public void OnPhysicAttackEnd(){
-		eventEndPhysicAttack ();
+		eventEndPhysicAttack?.Invoke();
 	}
 	void MoveToTarget(){ 
 		StartCoroutine (MoveCarutine (transform.position, posTarget.position));
@@ -71,5 +71,6 @@ public class AttackPhionix : MonoBehaviour, IAttack {
 			yield return true;
 			k += 0.2f;
 		}
+		transform.position = end;
 	}
 }

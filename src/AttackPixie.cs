@@ -124,8 +124,8 @@ public class AttackPixie : MonoBehaviour, IAttack
 	private IEnumerator MoveCarutine(float speed, Vector3 start, Vector3 end)
 	{
 
-		// k advances by speed each frame: 0.08 takes about 13 frames and 0.06 about 17. There is
-		// no snap to end, so the last position is the last k that did not pass 1.
+		// k advances by speed each frame: 0.08 takes about 13 frames and 0.06 about 17. The line
+		// after the loop then sets the exact end.
 		float k = 0;
 		while (k <= 1)
 		{
@@ -135,6 +135,7 @@ public class AttackPixie : MonoBehaviour, IAttack
 
 			k += speed;
 		}
+		transform.position = end;
 	}
 
 }

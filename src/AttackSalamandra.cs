@@ -52,9 +52,9 @@ public class AttackSalamandra : MonoBehaviour, IAttack {
 
 	}
 	public void OnMagicAttackEnd(){
-		eventEndMagicAttack ();
+		eventEndMagicAttack?.Invoke();
 	}
 	public void OnPhysicAttackEnd(){
-		eventEndPhysicAttack ();
+		eventEndPhysicAttack?.Invoke();
 	}
 }

@@ -35,12 +35,12 @@ public class AttackSea : MonoBehaviour, IAttack {
 	public void OnAttackMagic2(){
 	}
 	public void OnPhysicAttackEnd(){
-		eventEndPhysicAttack ();
+		eventEndPhysicAttack?.Invoke();
 	}
 	public void OnMagicAttackEnd(){
 		// Stopped before the callback so the magic effect ends with the attack; the target's water
 		// runs on its own 3 s timer.
 		particleMagic.Stop ();
-		eventEndMagicAttack ();
+		eventEndMagicAttack?.Invoke();
 	}
 }

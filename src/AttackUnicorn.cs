@@ -72,14 +72,14 @@ public class AttackUnicorn : MonoBehaviour, IAttack
 
     public void OnPhysicAttackEnd()
     {
-        eventEndPhysicAttack();
+        eventEndPhysicAttack?.Invoke();
     }
 
     public void OnMagicAttackEnd()
     {
-        // The callback runs before effectsMagic1 stop, so it still sees them playing; MagicAttack
-        // must have stored it first.
-        eventEndMagicAttack();
+        // The callback, if MagicAttack stored one, runs before effectsMagic1 stop, so it still sees
+        // them playing.
+        eventEndMagicAttack?.Invoke();
 
         foreach (var item in effectsMagic1)
         {
@@ -107,5 +107,6 @@ public class AttackUnicorn : MonoBehaviour, IAttack
             // Steps 0.08 per frame: 13 frames, with k running from 0 to 0.96.
             k += .08f;
         }
+        transform.position = end;
     }
 }

@@ -85,9 +85,9 @@ public class HugBihaviour : MonoBehaviour {
 		bEarth.onClick.AddListener(ChoiceEarth);
 		bArkan.onClick.AddListener(ChoiceArkan);
 
-		// Only a stored value of 1 saves; any other value, including the 0 returned for a missing
-		// key, loads each monster's data instead.
-		if (PlayerPrefs.GetInt("firstLoad") == 1) {
+		// The first start (no stored key) marks it and saves every monster's data; later starts
+		// load it.
+		if (PlayerPrefs.GetInt("firstLoad") == 0) {
 			PlayerPrefs.SetInt("firstLoad", 1);
 			SaveAllDataMonsters();
 		} else {
@@ -158,7 +158,7 @@ public class HugBihaviour : MonoBehaviour {
 	void ChoiceBoughtPet() {
 		for (int iter = 0; iter < 4; iter++) {
 			objElement = currElement.tElement.GetChild(iterElement).gameObject;
-			if (objElement.GetComponent<MobCharacteristics>().monsterData.isBuy) {
+			if (objElement.GetComponent<MobCharacteristics>().monsterData.isBuy || iter == 3) {
 				break;
 			} else {
 				iterElement++;

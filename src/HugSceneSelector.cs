@@ -79,7 +79,7 @@ public class HugSceneSelector : MonoBehaviour {
 		SoundController.instance.ChangeMelody(state.nameSoundMelody);
 
 		// k steps by 0.05, so the move lasts about 21 frames and float rounding may leave the last
-		// Lerp short of 1; the exact target is never set.
+		// Lerp short of 1; the lines after the loop set the exact target.
 		while (k < 1) {
 			tCam.position	  = Vector3.Lerp(stateStart.camPosition, state.camPosition, k);
 			tCam.rotation     = Quaternion.Lerp(stateStart.camRotation, state.camRotation, k);
@@ -90,6 +90,11 @@ public class HugSceneSelector : MonoBehaviour {
 			yield return true;
 			k += 0.05f;
 		}
+		tCam.position = state.camPosition;
+		tCam.rotation = state.camRotation;
+		directLight.intensity = state.lightIntensiv;
+		tMen.position = state.menPosition;
+		tMen.rotation = state.menRotation;
 		onEndRoatate();
 	}
 

@@ -32,6 +32,10 @@ public class MobCharacteristics : MonoBehaviour {
 		iAttack = this.GetComponentInChildren<IAttack>();
 	}
 
+	void OnDestroy() {
+		CharacteristicTimer.onCorrection -= monsterData.Load;
+	}
+
 	public void SetCurr() {
 		currMob = monsterData;
 	}
@@ -183,7 +187,7 @@ public class MobCharacteristics : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// k steps by 0.08, about 13 frames, and the exact target is never set after the loop.
+	/// k steps by 0.08, about 13 frames, and the exact target is set after the loop.
 	/// </summary>
 	IEnumerator SetTrainStateCorutine(StateMob stateNew, System.Action endSet = null) {
 		StateMob state = new StateMob();
@@ -198,6 +202,9 @@ public class MobCharacteristics : MonoBehaviour {
 			yield return true;
 			k += 0.08f;
 		}
+		transform.position = stateNew.position;
+		transform.rotation = stateNew.rotation;
+		lightThis.intensity = stateNew.lightIntensiv;
 		if (endSet != null) {
 			endSet();
 		}

@@ -77,9 +77,9 @@ public class MonsterData
     //Почти максимальный уровень
     public bool IsComplite()
     {
-        // At level 4 GetNextPrice returns -1 instead of reading pricesLevel[5]. Below that,
+        // From level 4 GetNextPrice returns -1 instead of reading pricesLevel[5]. Below that,
         // pricesLevel needs at least level + 2 entries.
-        return level == 4;
+        return level >= 4;
     }
 
 
@@ -178,9 +178,9 @@ public class MonsterData
 
     public float GetProgressTrain(int pointsElements)
     {
-        // This is the fraction of the next level's price reached, capped at 1. For example, 30
-        // points against 120 gives 0.25.
-        float p = (float)pointsElements / (float)pricesLevel[level + 1];
+        // This is the fraction of the next level's price reached, capped at 1; at level 5 it is 1.
+        // For example, 30 points against 120 gives 0.25.
+        float p = level < 5 ? (float)pointsElements / (float)pricesLevel[level + 1] : 1;
         if (p > 1)
             p = 1;
         return p;

@@ -38,8 +38,7 @@ public class PanelCharacteristicBihaviour : MonoBehaviour {
 		textTrain.text = data.trainPercent + "%";
 
 		int points = MobCharacteristics.GetPointsElement(data.type);
-		// pricesLevel has no entry past level 5, so the bar is simply full there.
-		imProgress.fillAmount = data.level >= 5 ? 1 : data.GetProgressTrain(points);
+		imProgress.fillAmount = data.GetProgressTrain(points);
 		bLevelUp.interactable = data.IsLevelUp(points);
 	}
 

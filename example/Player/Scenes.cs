@@ -161,14 +161,16 @@ public static partial class Scenes
 
 	static readonly int[] pricesLevel = { 0, 10, 20, 40, 80, 160 };
 
-	/// <summary>The saved data of monster i of an element: the first of fire, water and earth is
-	/// bought, arkan none.</summary>
+	/// <summary>The saved data of monster i of an element, full and content: the first of fire,
+	/// water and earth is bought, arkan none.</summary>
 	static MonsterData Data(TypeElements type, int i) => new MonsterData
 	{
 		name = monsters[(int)type][i].name,
 		type = type,
 		isBuy = i == 0 && type != TypeElements.arkan,
 		price = 50 + 25 * i,
+		hungryPercent = 100,
+		moodPercent = 100,
 		pricesLevel = (int[])pricesLevel.Clone(),
 	};
 

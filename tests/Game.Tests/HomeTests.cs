@@ -8,6 +8,7 @@ public class HomeTests
 {
 	static void Buy(params string[] names)
 	{
+		PlayerPrefs.SetInt("firstLoad", 1);
 		foreach (var name in names)
 		{
 			PlayerPrefs.SetInt(name + "firstLoad", 1);
@@ -74,8 +75,9 @@ public class HomeTests
 		Fresh.Run("click bTrain", "frames 25");
 		Assert.Equal(90, PlayerPrefs.GetFloat("Dragonhungry"));
 		Assert.Equal("90", Fresh.Text("TextHungry"));
-		Assert.True(Vector3.Distance(camera.position, new Vector3(4, 2, -6)) < 0.3f);
-		Assert.True(Fresh.Get<Light>("DirectLight").intensity < 0.65f);
+		Assert.Equal(new Vector3(4, 2, -6), camera.position);
+		Assert.Equal(0.6f, Fresh.Get<Light>("DirectLight").intensity);
+		Assert.Equal(new Vector3(4, 0, 2), Player.Find("Dragon").transform.position);
 
 		Fresh.Run("click bPhysicAttack", "send Dragon OnAttackPhysic1", "send Men OnDamage");
 		Assert.Equal("phisicAttack", Fresh.Get<Animator>("Dragon").lastTrigger);
@@ -133,6 +135,10 @@ public class HomeTests
 			}
 			Assert.Equal("magicAttack", Fresh.Get<Animator>(names[i]).lastTrigger);
 			Assert.True(men.integers.ContainsKey("state"), names[i] + " did not hit the dummy");
+			var attack = Fresh.Get<IAttack>(names[i]);
+			attack.PhysicAttack();
+			attack.MagicAttack();
+			Fresh.Run($"send {names[i]} OnPhysicAttackEnd", $"send {names[i]} OnMagicAttackEnd");
 			Fresh.Run("frames 200", "click bTrainBack", "frames 25");
 		}
 	}
@@ -169,6 +175,7 @@ public class HomeTests
 	public void SettingsPanelAndSceneButtons()
 	{
 		Start();
+		Assert.Equal(1, PlayerPrefs.GetInt("firstLoad"));
 		Fresh.Run("click bSettings");
 		Assert.True(Player.Find("PanelSetting").activeSelf);
 		Assert.False(Fresh.Get<Button>("bRestart").interactable);

@@ -67,6 +67,17 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void FromLevelFourThereIsNoNextPriceAndAtFiveTheProgressIsFull()
+	{
+		var data = Monster(level: 3);
+		Assert.Equal(80, data.GetNextPrice());
+		Assert.Equal(0.5f, data.GetProgressTrain(40));
+		data = Monster(level: 5);
+		Assert.Equal(-1, data.GetNextPrice());
+		Assert.Equal(1, data.GetProgressTrain(0));
+	}
+
+	[Fact]
 	public void ElementPointsAreSavedAndNeverRobbedBelowZero()
 	{
 		Fresh.Prefs();

@@ -34,6 +34,7 @@ static class Fresh
 	public static void Play(string lot, string element = "bFire")
 	{
 		Prefs();
+		PlayerPrefs.SetInt("firstLoad", 1);
 		PlayerPrefs.SetInt("UnicornfirstLoad", 1);
 		PlayerPrefs.SetInt("Unicornbuy", 1);
 		PlayerPrefs.SetFloat("Unicornhungry", 100);
