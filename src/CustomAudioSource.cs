@@ -63,6 +63,15 @@ public class CustomAudioSource : MonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        // Start subscribes the first time; a re-enabled source subscribes again.
+        if (source)
+        {
+            Subscribe();
+        }
+    }
+
     void OnDisable()
     {
         Unsubscribe();
@@ -170,6 +179,7 @@ public class CustomAudioSource : MonoBehaviour
     public void Stop()
     {
         CancelInvoke("Play");
+        CancelInvoke("Play_Internal");
         if (!source)
         {
             // Stop, Pause and Resume can run before Start has fetched the source.
@@ -185,6 +195,11 @@ public class CustomAudioSource : MonoBehaviour
 
     public void Pause()
     {
+        // A loop waiting for its next pass is continued on Resume as well.
+        if (IsInvoking("Play"))
+        {
+            needToContinue = true;
+        }
         CancelInvoke("Play");
         if (!source)
         {
@@ -207,8 +222,17 @@ public class CustomAudioSource : MonoBehaviour
         if (needToContinue)
         {
             needToContinue = false;
-            // Through Play_Internal, so the sound setting and loop scheduling are applied again.
-            Play_Internal();
+            if (CustomLoop && source.time > 0 && source.time < source.clip.length)
+            {
+                // A loop's clip paused midway plays on; its next pass waits the interval again.
+                source.Play();
+                Invoke("Play", LoopInterval);
+            }
+            else
+            {
+                // Through Play_Internal, so the sound setting and loop scheduling are applied again.
+                Play_Internal();
+            }
         }
     }
 }

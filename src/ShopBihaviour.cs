@@ -11,9 +11,11 @@ public class ShopBihaviour : MonoBehaviour
     public static MonsterData currMonster;
 
     /// <summary>
-    /// First run stores the default 100 coins. Later runs read the saved balance.
+    /// First run stores the default 100 coins. Later runs read the saved balance. Run once the first
+    /// scene is loaded, where saved prefs may be read.
     /// </summary>
-    static ShopBihaviour()
+    [RuntimeInitializeOnLoadMethod]
+    static void LoadMoney()
     {
         if (PlayerPrefs.GetInt("firstShop") == 0)
         {

@@ -78,8 +78,8 @@ public class ShopPanelButtonBihaviour : MonoBehaviour
 
     private void Choice(GameObject objPanel, ButtonData buttonData)
     {
-        // Tab presses are ignored mid-slide.
-        if (typeMove == TypeMove.move)
+        // Tab presses are ignored mid-slide and on the tab already chosen.
+        if (typeMove == TypeMove.move || buttonData == curButton)
             return;
         // Only the chosen content panel stays on. The outgoing panel is reactivated so it can be
         // seen sliding out.

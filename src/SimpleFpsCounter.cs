@@ -23,7 +23,8 @@ public class SimpleFpsCounter : MonoBehaviour
     {
         // Computed once; a later resize or rotation does not move the box.
         infoRect = ConvertRect(InfoRect);
-        style.fontSize = 32;
+        style.fontSize = (int)FontSize;
+        style.normal.textColor = FontColor;
         style.fontStyle = FontStyle.Bold;
     }
 

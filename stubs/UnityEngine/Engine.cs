@@ -188,6 +188,7 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.now + time));
 		internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == owner && i.method == method);
+		internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == owner && i.method == method);
 
 		// ---------------------------------------------------------------- the frame
 
@@ -280,8 +281,20 @@ namespace UnityEngine
 			var roots = objects.ToList().Where(o => o.transform.parent == null).ToList();
 			foreach (var go in roots) ActiveChanged(go, false, false);
 			foreach (var go in roots.Where(o => !o.keepOnLoad)) PlayOnAwake(go);
+			if (!initialized) RuntimeInitialize();
 			DestroyDue();
 			RunStarts();
+		}
+
+		static bool initialized;
+
+		/// <summary>Once, after the first scene has woken: the scripts' [RuntimeInitializeOnLoadMethod]s.</summary>
+		static void RuntimeInitialize()
+		{
+			initialized = true;
+			var scripts = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "UnityEngine"));
+			foreach (var m in scripts.SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+				if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) m.Invoke(null, null);
 		}
 
 		// ---------------------------------------------------------------- Instantiate

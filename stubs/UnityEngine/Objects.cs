@@ -135,6 +135,7 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
 		public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
 		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
+		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 	}
 
 	public class YieldInstruction { }

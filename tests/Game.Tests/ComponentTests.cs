@@ -82,16 +82,25 @@ public class ComponentTests
 		Assert.False(delayed.GetComponent<AudioSource>().isPlaying);
 		Fresh.Run("frames 2");
 		Assert.True(delayed.GetComponent<AudioSource>().isPlaying);
+		delayed.Stop();
+		delayed.Play();
+		delayed.Stop();
+		Fresh.Run("frames 30");
+		Assert.False(delayed.GetComponent<AudioSource>().isPlaying);
 
 		var loop = Make<CustomAudioSource>("Loop");
 		(loop.AutoPlay, loop.CustomLoop, loop.LoopInterval) = (true, true, 2);
 		loop.LoopSounds = new[] { AudioClip.Create("drop1", 500, 1, 1000, false), AudioClip.Create("drop2", 500, 1, 1000, false) };
-		Fresh.Run("frames 1");
-		Assert.True(loop.GetComponent<AudioSource>().isPlaying);
+		var drop = loop.GetComponent<AudioSource>();
+		Fresh.Run("frames 11", "click bPause", "frames 1", "click bResume", "frames 1");
+		Assert.True(drop.isPlaying);
+		Assert.InRange(drop.time, 0.2f, 0.3f);
+		Fresh.Run("frames 20");
+		Assert.False(drop.isPlaying);
+		Fresh.Run("click bPause", "frames 1", "click bResume", "frames 75");
+		Assert.False(drop.isPlaying);
 		Fresh.Run("frames 30");
-		Assert.False(loop.GetComponent<AudioSource>().isPlaying);
-		Fresh.Run("frames 75");
-		Assert.True(loop.GetComponent<AudioSource>().isPlaying);
+		Assert.True(drop.isPlaying);
 	}
 
 	[Fact]

@@ -23,6 +23,8 @@ public class ShopTests
 	{
 		Shop(money: 42);
 		Assert.Equal("42", Fresh.Text("TextMoney"));
+		Fresh.Run("click bTabEat", "frames 21");
+		Assert.True(Player.Find("PanelEat").activeSelf);
 		Fresh.Run("click bTabPotion", "frames 10");
 		Assert.Equal(new Vector3(0, -150, 0), Player.Find("PanelPotion").transform.localPosition);
 		Fresh.Run("frames 11");
