@@ -215,10 +215,16 @@ public class GameControllerCrash : MonoBehaviour
 				}
 				else
 				{
-						// The figure survived, so a fresh bullet is created directly without
-						// taking one from the stock.
-						CreateBullet();
-						smootFollow.MoveToStart(StartButle);
+						// The figure survived, so the next bullet is taken from the stock; an
+						// empty stock ends the game.
+						if (NextShot())
+						{
+								smootFollow.MoveToStart(StartButle);
+						}
+						else
+						{
+								Invoke("GameOver", 1);
+						}
 				}
 		}
 
@@ -320,6 +326,8 @@ public class GameControllerCrash : MonoBehaviour
 				MobCharacteristics.currMob.AddMoodPercent(5);
 				MobCharacteristics.currMob.Save();
 
+				// Delayed GameOver, TimeCheck and DestroyOldBullet calls belong to the old round.
+				CancelInvoke();
 				if (bullet != null)
 						Destroy(bullet.gameObject);
 				if (figure != null)

@@ -85,6 +85,8 @@ public class GunBihaviour : MonoBehaviour
 
 		public void Restart()
 		{
+				// The gate of the destroyed bullet must not finish loading it.
+				StopAllCoroutines();
 				Destroy(objBullet);
 				isReloaded = false;
 				redyImage.enabled = false;

@@ -107,8 +107,8 @@ public class MillBihaviour : MonoBehaviour
 				isShotPermission = true;
 
 				Destroy(objCircle);
-				// CreateCircle runs while isFirstCirkle is false, so the restart ring also adds a
-				// point; points is reset right after it.
+				// The restart ring is a first ring again, so it gives no reward.
+				isFirstCirkle = true;
 				CreateCircle();
 				points = 0;
 				textPoints.text = points.ToString();

@@ -60,12 +60,15 @@ public class ParentBihaviour : MonoBehaviour
 
     /// <summary>
     /// Stopping a running deal first keeps two coroutines from expanding the same cards after a
-    /// quick restart.
+    /// quick restart; cards left open by the last game are forgotten.
     /// </summary>
     public void NewDistribution(System.Action distrEnd = null)
     {
         isPause = false;
         countComplite = 0;
+        CancelInvoke("CloseLater");
+        cardFirst = null;
+        cardSecond = null;
         if (distrCorutine != null)
         {
             StopCoroutine(distrCorutine);

@@ -149,7 +149,7 @@ public class PartBihaviour : MonoBehaviour
     {
         int rnd = Random.Range(0, 4);
         transform.localRotation =  Quaternion.Euler(0,0,rnd*90);
-        angleCurr = (int)transform.rotation.eulerAngles.z / 90;
+        angleCurr = (int)transform.localRotation.eulerAngles.z / 90;
     }
 
     public void SetComplite()

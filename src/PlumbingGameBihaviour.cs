@@ -166,13 +166,15 @@ public class PlumbingGameBihaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// The old scheme is destroyed before the next is created, and the timer stays paused until the
-    /// new scheme has appeared.
+    /// The old scheme is destroyed before the next is created, the water sign stops and is full
+    /// again, and the timer stays paused until the new scheme has appeared.
     /// </summary>
     void OnRestart()
     {
         isPause = false;
         iterShema = 0;
+        StopAllCoroutines();
+        imSignWater.fillAmount = 1;
 
         if(currShema != null)
         {

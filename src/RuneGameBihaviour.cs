@@ -78,10 +78,12 @@ public class RuneGameBihaviour : MonoBehaviour
 
 
     /// <summary>
-    /// Each traced rune scores 1, or 2 with the arkan potion, and always pays one coin.
+    /// Each traced rune scores 1, or 2 with the arkan potion, always pays one coin and lengthens the
+    /// streak.
     /// </summary>
     void OnRunaComplite()
     {
+        countRunesContinum++;
         timer.DecreaseNext();
         timer.Pause();
 
@@ -129,6 +131,7 @@ public class RuneGameBihaviour : MonoBehaviour
 
     void OnTimeOver()
     {
+        isTimeOver = true;
         buttonNext.DiActivate();
         buttonRepeat.DiActivate();
         bool isShowTip = (MobCharacteristics.currMob.hungryPercent >= 5f);
@@ -220,6 +223,8 @@ public class RuneGameBihaviour : MonoBehaviour
         MobCharacteristics.currMob.Save();
         countScores = 0;
         textScores.text = countScores.ToString();
+        countRunesContinum = 0;
+        isTimeOver = false;
         ShowRunes(1);
     }
 }

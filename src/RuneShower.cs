@@ -97,6 +97,9 @@ public class RuneShower : MonoBehaviour {
 	}
 
 	private void ShowRepeatRune(RunaData runa) {
+		torch = GetTorch();
+		isTorchExist = true;
+		torch.onTorchDestroy = ()=> isTorchExist = false;
 		torch.ShowRune(runa, RepeatEndShowRuna);
 	}
 
@@ -120,15 +123,15 @@ public class RuneShower : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The count is decremented before indexing, so runes are taken from the end of the list: with
-	/// 3 runes it shows index 2, 1, then 0.
+	/// The count is decremented before indexing and counted from the end, so runes are replayed in
+	/// the order they are checked: with 3 runes it shows index 0, 1, then 2.
 	/// </summary>
 	private void RepeatEndShowRuna() {
 		if(countRunesShow > 0) {
 			countRunesShow--;
-			var runa = listWatchRunes[countRunesShow];
+			var runa = listWatchRunes[listWatchRunes.Count - 1 - countRunesShow];
 			runa.ResetEnterNumbers();
-			ShowNextRune(runa);
+			ShowRepeatRune(runa);
 			OnShowRunaStart();
 		} else {
 			OnWatchRunesStart();
@@ -241,6 +244,7 @@ public class RuneShower : MonoBehaviour {
 			torch.onTorchDestroy = null;
 			Destroy(torch.gameObject);
 		}
+		isTorchExist = false;
 		state = ShowerState.wait;
 	}
 
@@ -256,6 +260,7 @@ public class RuneShower : MonoBehaviour {
 
 	public void Restart() {
 		isPause = false;
+		isTimeOver = false;
 		if(isTorchExist) {
 			Destroy(torch.gameObject);
 		}

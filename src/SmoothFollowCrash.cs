@@ -168,6 +168,7 @@ public class SmoothFollowCrash : MonoBehaviour
 		public void Restart()
 		{
 				isPause = false;
+				state = StateCam.release;
 				transform.position = posStart;
 				backMover.Restart();
 		}

@@ -45,14 +45,16 @@ public class TargetBihaviour : MonoBehaviour
 		{
 				if (isActivate)
 				{
-						bool crash = col.rigidbody.velocity.sqrMagnitude > minSpeedBoom;
+						// A static collider (ground, wall) has no rigidbody to crash or bounce.
+						bool crash = col.rigidbody != null && col.rigidbody.velocity.sqrMagnitude > minSpeedBoom;
 						bool dCrah = lastSpeed > minSpeedBoom;
 						bool bull = col.gameObject.tag == "Bullet";
 
 						if (crash || dCrah || bull)
 						{
 								// The other body bounces back at twice its speed.
-								col.rigidbody.velocity = -col.rigidbody.velocity * 2;
+								if (col.rigidbody != null)
+										col.rigidbody.velocity = -col.rigidbody.velocity * 2;
 								Boom();
 						}
 				}

@@ -156,9 +156,12 @@ public class TimerRunesBihaviour : MonoBehaviour {
 		isPause = true;
 	}
 
+	/// <summary>
+	/// A running penalty and an expired clock keep their state.
+	/// </summary>
 	public void OnResume() {
 		isPause = false;
-		state = ClockState.go;
+		if(state != ClockState.fine && state != ClockState.end) state = ClockState.go;
 	}
 
 	public void OnRestart() {

@@ -173,6 +173,11 @@ namespace UnityEngine
 			coroutines.Remove(co);
 		}
 
+		internal static void StopAllCoroutines(MonoBehaviour owner)
+		{
+			foreach (var co in coroutines.Where(c => c.owner == owner).ToList()) StopCoroutine(co);
+		}
+
 		static void Resume(bool fixedStep)
 		{
 			foreach (var co in coroutines.ToList())
@@ -187,7 +192,8 @@ namespace UnityEngine
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.now + time));
-		internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == owner && i.method == method);
+		/// <summary>A null method cancels every Invoke of the owner.</summary>
+		internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
 		internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Any(i => i.owner == owner && i.method == method);
 
 		// ---------------------------------------------------------------- the frame

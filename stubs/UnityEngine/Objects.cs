@@ -133,8 +133,10 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName) =>
 			StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
 		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
+		public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
 		public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
 		public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
+		public void CancelInvoke() => Engine.CancelInvoke(this, null);
 		public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 	}
 

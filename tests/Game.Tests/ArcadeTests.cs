@@ -133,7 +133,10 @@ public class ArcadeTests
 		Fresh.Run("click bPause", "click bRestart", "frames 1");
 		Assert.Equal("0", Fresh.Text("TextPoints"));
 		Assert.Equal(90, PlayerPrefs.GetFloat("DugBoghungry"));
-		Fresh.Run("frames 60");
+		// The gate of the shot before the restart does not make the gun ready.
+		Fresh.Run("frames 40");
+		Assert.False(Fresh.Get<SpriteRenderer>("GunReady").enabled);
+		Fresh.Run("frames 20");
 		Assert.DoesNotContain(Engine.Objects, o => o.activeInHierarchy && o.GetComponent<SpriteRenderer>()?.sprite?.name == "sectorCrash");
 	}
 
@@ -171,6 +174,24 @@ public class ArcadeTests
 		Fresh.Run("frames 40");
 		Assert.Contains(Engine.Objects, o => o.name == "Wall(Clone)");
 		Assert.Equal(6, Icons());
+
+		// A bullet that leaves the field while a piece still moves: the next one comes from the stock.
+		Fresh.Run("frames 200");
+		Fresh.Get<Rigidbody2D>("Target1").velocity = new Vector2(0, 1);
+		Pull();
+		Fresh.Run("frames 230", "rest Target1", "frames 60");
+		Assert.Equal(5, Icons());
+
+		// A piece falling fast onto the ground (no rigidbody) breaks.
+		Fresh.Get<Rigidbody2D>("Target2").velocity = new Vector2(0, -5);
+		Fresh.Run("frames 1", "send Target2 OnCollisionEnter2D FigurePlace");
+		Assert.Equal("5", Fresh.Text("TextPoints"));
+
+		// A restart while the camera follows a bullet puts it back at the start.
+		Fresh.Run("frames 200");
+		Pull();
+		Fresh.Run("frames 40", "click bPause", "click bRestart", "frames 1");
+		Assert.Equal(0, camera.position.x);
 	}
 
 	[Fact]

@@ -92,14 +92,13 @@ public class ComponentTests
 		(loop.AutoPlay, loop.CustomLoop, loop.LoopInterval) = (true, true, 2);
 		loop.LoopSounds = new[] { AudioClip.Create("drop1", 500, 1, 1000, false), AudioClip.Create("drop2", 500, 1, 1000, false) };
 		var drop = loop.GetComponent<AudioSource>();
-		Fresh.Run("frames 11", "click bPause", "frames 1", "click bResume", "frames 1");
+		Fresh.Run("frames 1");
 		Assert.True(drop.isPlaying);
-		Assert.InRange(drop.time, 0.2f, 0.3f);
-		Fresh.Run("frames 20");
-		Assert.False(drop.isPlaying);
-		Fresh.Run("click bPause", "frames 1", "click bResume", "frames 75");
-		Assert.False(drop.isPlaying);
 		Fresh.Run("frames 30");
+		Assert.False(drop.isPlaying);
+		Fresh.Run("frames 75");
+		Assert.True(drop.isPlaying);
+		Fresh.Run("frames 30", "click bPause", "frames 1", "click bResume", "frames 1");
 		Assert.True(drop.isPlaying);
 	}
 

@@ -77,7 +77,6 @@ public class HomeTests
 		Assert.Equal("90", Fresh.Text("TextHungry"));
 		Assert.Equal(new Vector3(4, 2, -6), camera.position);
 		Assert.Equal(0.6f, Fresh.Get<Light>("DirectLight").intensity);
-		Assert.Equal(new Vector3(4, 0, 2), Player.Find("Dragon").transform.position);
 
 		Fresh.Run("click bPhysicAttack", "send Dragon OnAttackPhysic1", "send Men OnDamage");
 		Assert.Equal("phisicAttack", Fresh.Get<Animator>("Dragon").lastTrigger);

@@ -73,6 +73,8 @@ public class PuzzleTests
 		Fresh.Run("click bPause", "click bRestart", "frames 1");
 		Assert.Equal(90, PlayerPrefs.GetFloat("Dragonhungry"));
 		Assert.Equal("", Fresh.Text("TextTime"));
+		Fresh.Run("frames 100", "click Card1", "frames 60");
+		Assert.NotEqual("cardHidden", Fresh.Get<Image>("Card1").sprite.name);
 		Fresh.Run("frames 3100");
 		Assert.True(Player.Find("PanelEnd").activeSelf);
 		Assert.Equal(NGameMenu.NGameMenuState.Loss, NGameMenu.Instance.State);
@@ -136,9 +138,30 @@ public class PuzzleTests
 		Assert.Equal("0", Fresh.Text("TextEndPoints"));
 	}
 
-	static RunaData Shown() =>
-		((List<RunaData>)typeof(RuneShower).GetField("listWatchRunes", BindingFlags.Instance | BindingFlags.NonPublic)
-			.GetValue(Fresh.Get<RuneShower>("RuneShower")))[0];
+	static List<RunaData> Watched() =>
+		(List<RunaData>)typeof(RuneShower).GetField("listWatchRunes", BindingFlags.Instance | BindingFlags.NonPublic)
+			.GetValue(Fresh.Get<RuneShower>("RuneShower"));
+
+	static RunaData Shown() => Watched()[0];
+
+	/// <summary>Waits until the runes have been shown (the next button appears).</summary>
+	static void Watch()
+	{
+		for (int i = 0; i < 100 && !(Fresh.Get<Button>("bNext").interactable && Player.Find("bNext").transform.localScale.x > 0); i++)
+			Fresh.Run("frames 10");
+	}
+
+	/// <summary>Waits until the runes have been shown, then traces them in order.</summary>
+	static void Trace()
+	{
+		Watch();
+		foreach (var rune in Watched().ToList())
+		{
+			Fresh.Run($"send Point{rune.masPoints[0]} OnDown", "frames 1");
+			foreach (var p in rune.masPoints) Fresh.Run($"send Point{p} OnEnter");
+			Fresh.Run("frames 30");
+		}
+	}
 
 	[Fact]
 	public void RunesAreShownThenTracedInOrderAndEarlyLiftingStartsOver()
@@ -171,6 +194,32 @@ public class PuzzleTests
 	}
 
 	[Fact]
+	public void RunesGrowAfterThreeInARowAndRepeatReplaysTheSequenceInOrder()
+	{
+		Fresh.Play("Runes", "bArkan");
+		for (int i = 0; i < 3; i++) Trace();
+		Assert.Equal("3", Fresh.Text("TextScores"));
+		Watch();
+		var shown = Watched().ToList();
+		Assert.Equal(2, shown.Count);
+
+		// The torch lands on each rune's points after the first, the runes in the order they are checked.
+		Fresh.Run("click bRepeat");
+		var points = new List<int>();
+		for (int i = 0; i < 400 && !Fresh.Get<Button>("bNext").interactable; i++)
+		{
+			var torch = Engine.Objects.Last(o => o.name == "Torch(Clone)").transform.position;
+			var point = Enumerable.Range(0, 6).FirstOrDefault(p => Player.Find("Point" + p).transform.position == torch, -1);
+			if (point >= 0 && (points.Count == 0 || points[^1] != point)) points.Add(point);
+			Fresh.Run("frames 1");
+		}
+		Assert.Equal(shown.SelectMany(r => r.masPoints.Skip(1)), points);
+		Assert.Equal(shown, Watched());
+		Trace();
+		Assert.Equal("5", Fresh.Text("TextScores"));
+	}
+
+	[Fact]
 	public void RunesNextCostsThePenaltyAndTheClockEndsTheGame()
 	{
 		Fresh.Play("Runes", "bArkan");
@@ -178,8 +227,10 @@ public class PuzzleTests
 		Fresh.Run("frames 250");
 		var line = Fresh.Get<Image>("ProgressLine");
 		var before = line.fillAmount;
-		Fresh.Run("click bNext", "frames 60");
+		Fresh.Run("click bNext", "frames 10", "click bPause", "click bResume", "frames 60");
 		Assert.InRange(before - line.fillAmount, 19f / 120, 21f / 120);
+		Fresh.Run("frames 60");
+		Assert.False(Fresh.Get<Image>("SecondLine").enabled);
 		Fresh.Run("click bPause", "frames 100");
 		Assert.True(Player.Find("PanelSetting").activeSelf);
 		Fresh.Run("click bResume", "frames 6000");
