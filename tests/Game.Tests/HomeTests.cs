@@ -6,18 +6,6 @@ using Xunit;
 /// <summary>The pet screen: elements, level up, training, the minigame panel and the menu.</summary>
 public class HomeTests
 {
-	static void Buy(params string[] names)
-	{
-		PlayerPrefs.SetInt("firstLoad", 1);
-		foreach (var name in names)
-		{
-			PlayerPrefs.SetInt(name + "firstLoad", 1);
-			PlayerPrefs.SetInt(name + "buy", 1);
-			PlayerPrefs.SetFloat(name + "hungry", 100);
-			PlayerPrefs.SetFloat(name + "mood", 100);
-		}
-	}
-
 	static void Start(System.Action prefs = null)
 	{
 		Fresh.Prefs();
@@ -28,7 +16,7 @@ public class HomeTests
 	[Fact]
 	public void PetScreenShowsTheElementsBoughtMonstersAndSlidesBetweenThem()
 	{
-		Start(() => { PlayerPrefs.SetInt("firePoints", 4); PlayerPrefs.SetInt("waterPoints", 7); Buy("Kappa"); });
+		Start(() => { PlayerPrefs.SetInt("firePoints", 4); PlayerPrefs.SetInt("waterPoints", 7); Fresh.Buy("Kappa"); });
 		Assert.Equal("100", Fresh.Text("TextMoney"));
 		Assert.Equal("4", Fresh.Text("TextPoints"));
 		Assert.Equal(Vector3.zero, Player.Find("Dragon").transform.localPosition);
@@ -65,7 +53,7 @@ public class HomeTests
 	[Fact]
 	public void TrainingCostsHungerMovesToTheDummyAndItsHitsRaiseTheTraining()
 	{
-		Start(() => { Buy("Dragon"); PlayerPrefs.SetFloat("Dragonhungry", 10); });
+		Start(() => { Fresh.Buy("Dragon"); PlayerPrefs.SetFloat("Dragonhungry", 10); });
 		Fresh.Run("click bTrain", "frames 25");
 		Assert.False(Fresh.Any("TrainUI").activeSelf);
 		Assert.Equal(10, PlayerPrefs.GetFloat("Dragonhungry"));
@@ -113,7 +101,7 @@ public class HomeTests
 	{
 		var names = new[] { "Dragon", "Phionix", "Salamandra", "Crab", "Sea", "Kappa", "Kelpie", "Murlocoml",
 			"DugBog", "Lucotrus", "Erkling", "Jarvi", "Unicorn", "Pixie", "Festral", "Grindioloy" };
-		Start(() => Buy(names));
+		Start(() => Fresh.Buy(names));
 		var elements = new[] { "bFire", "bWater", "bEarth", "bArkan" };
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -145,11 +133,11 @@ public class HomeTests
 	[Fact]
 	public void MinigamePanelSlidesInTheElementsLotsAndPlayingCostsHunger()
 	{
-		Start(() => { Buy("Dragon"); PlayerPrefs.SetFloat("Dragonhungry", 5); PlayerPrefs.SetFloat("Dragonmood", 20); });
+		Start(() => { Fresh.Buy("Dragon"); PlayerPrefs.SetFloat("Dragonhungry", 5); PlayerPrefs.SetFloat("Dragonmood", 20); });
 		Fresh.Run("click bMoodUp", "frames 12");
 		Assert.False(Fresh.Any("PanelMinigames").activeSelf);
 
-		Start(() => { Buy("Dragon"); PlayerPrefs.SetFloat("Dragonmood", 20); });
+		Start(() => { Fresh.Buy("Dragon"); PlayerPrefs.SetFloat("Dragonmood", 20); });
 		Fresh.Run("click bMoodUp");
 		Assert.False(Fresh.Get<Camera>("CameraPet").enabled);
 		Fresh.Run("frames 12");

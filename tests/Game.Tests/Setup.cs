@@ -30,14 +30,24 @@ static class Fresh
 		Player.Start(name);
 	}
 
+	/// <summary>Saves the monsters as bought, full and content, as a returning player has them.</summary>
+	public static void Buy(params string[] names)
+	{
+		PlayerPrefs.SetInt("firstLoad", 1);
+		foreach (var name in names)
+		{
+			PlayerPrefs.SetInt(name + "firstLoad", 1);
+			PlayerPrefs.SetInt(name + "buy", 1);
+			PlayerPrefs.SetFloat(name + "hungry", 100);
+			PlayerPrefs.SetFloat(name + "mood", 100);
+		}
+	}
+
 	/// <summary>Plays the lot from the panel of the element it stands in.</summary>
 	public static void Play(string lot, string element = "bFire")
 	{
 		Prefs();
-		PlayerPrefs.SetInt("firstLoad", 1);
-		PlayerPrefs.SetInt("UnicornfirstLoad", 1);
-		PlayerPrefs.SetInt("Unicornbuy", 1);
-		PlayerPrefs.SetFloat("Unicornhungry", 100);
+		Buy("Unicorn");
 		Player.Start();
 		Run("click " + element, "click bMiniGames", "frames 12", "click bPlay" + lot);
 		Assert.Equal(lot, Engine.SceneName);

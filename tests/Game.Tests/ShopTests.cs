@@ -8,9 +8,7 @@ public class ShopTests
 	static void Shop(float hunger = 100, int money = 100)
 	{
 		Fresh.Prefs();
-		PlayerPrefs.SetInt("firstLoad", 1);
-		PlayerPrefs.SetInt("DragonfirstLoad", 1);
-		PlayerPrefs.SetInt("Dragonbuy", 1);
+		Fresh.Buy("Dragon");
 		PlayerPrefs.SetFloat("Dragonhungry", hunger);
 		ShopBihaviour.money = money;
 		Player.Start();
