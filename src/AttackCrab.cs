@@ -30,7 +30,7 @@ public class AttackCrab : MonoBehaviour, IAttack {
 	}
 	public void OnAttackPhysic1(){
 		Vector3 forward = men.aimPos.position - tPosShot1.position;
-		GameObject obj = Instantiate (prefParticle1, tPosShot1.position, Quaternion.Euler (forward)) as GameObject;
+		GameObject obj = Instantiate (prefParticle1, tPosShot1.position, Quaternion.Euler (forward));
 		obj.transform.forward = forward;
 		MenAttackType menAttackType = obj.GetComponent<MenAttackType> ();
 		// Runs when the shot collides with the target, which has to happen within the 2 seconds
@@ -42,7 +42,7 @@ public class AttackCrab : MonoBehaviour, IAttack {
 	}
 	public void OnAttackPhysic2(){
 		Vector3 forward = men.aimPos.position - tPosShot2.position;
-		GameObject obj = Instantiate (prefParticle1, tPosShot2.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate (prefParticle1, tPosShot2.position, Quaternion.identity);
 		obj.transform.forward = forward;
 		MenAttackType menAttackType = obj.GetComponent<MenAttackType> ();
 		menAttackType.menAttackReaction = ()=>{
@@ -56,7 +56,7 @@ public class AttackCrab : MonoBehaviour, IAttack {
 	}
 	public void OnAttackMagic1(){
 		Vector3 forward = men.aimPos.position - tPosShot3.position;
-		GameObject obj = Instantiate (prefParticle2, tPosShot3.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate (prefParticle2, tPosShot3.position, Quaternion.identity);
 		obj.transform.forward = forward;
 		MenAttackType menAttackType = obj.GetComponent<MenAttackType> ();
 		menAttackType.menAttackReaction = ()=>{

@@ -59,7 +59,7 @@ public class AttackGrindioloy : MonoBehaviour,IAttack {
         // Unnormalized offset used as velocity, so the shot's speed grows with distance to the aim
         // point.
         Vector3 dir = (men.aimPos.position - posShot.position);
-        GameObject obj = Instantiate(prefShot, posShot.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(prefShot, posShot.position, Quaternion.identity);
         MenAttackType menAT = obj.GetComponent<MenAttackType>();
         // On hit the hero is shocked first, then takes 1 to 3 damage.
         menAT.menAttackReaction = () =>

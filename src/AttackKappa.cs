@@ -33,7 +33,7 @@ public class AttackKappa : MonoBehaviour, IAttack {
         Vector3 forward = men.aimPos.position - posShot.position;
 		// No timed Destroy here; MenBihaviour.OnCollisionEnter runs the reaction, then stops and
 		// destroys the shot on hit.
-		GameObject obj = Instantiate (prefShot, posShot.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate (prefShot, posShot.position, Quaternion.identity);
 		MenAttackType menAttackType = obj.GetComponent<MenAttackType> ();
 		menAttackType.menAttackReaction = ()=>{
 			men.OnStarsEmit ();

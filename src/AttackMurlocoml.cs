@@ -57,7 +57,7 @@ public class AttackMurlocoml : MonoBehaviour, IAttack
         // hero's aim point.
         Vector3 distance = men.aimPos.position - posShot.position;
 
-        GameObject objGun = Instantiate(prefShot, posShot.position, Quaternion.identity) as GameObject;
+        GameObject objGun = Instantiate(prefShot, posShot.position, Quaternion.identity);
         // The prefab must carry MenAttackType and a Rigidbody; GetComponent returns null
         // otherwise.
         MenAttackType menAttackType = objGun.GetComponent<MenAttackType>();

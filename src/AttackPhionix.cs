@@ -38,7 +38,7 @@ public class AttackPhionix : MonoBehaviour, IAttack {
 	public void OnAttackMagic1(){
         SoundController.instance.Play("auraAttack", 0.3f);
 		Vector3 forward = men.aimPos.position - tPosShot1.position;
-		GameObject obj = Instantiate (prefParticleBoll, tPosShot1.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate (prefParticleBoll, tPosShot1.position, Quaternion.identity);
 		obj.transform.forward = forward;
 		MenAttackType menAttackType = obj.GetComponent<MenAttackType> ();
 		menAttackType.menAttackReaction = ()=>{

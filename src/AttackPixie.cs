@@ -74,7 +74,7 @@ public class AttackPixie : MonoBehaviour, IAttack
 
 
 		Vector3 dir = men.aimPos.position - posShot.position;
-		GameObject gGobmak = GameObject.Instantiate(prefShot, posShot.position, Quaternion.identity) as GameObject;
+		GameObject gGobmak = GameObject.Instantiate(prefShot, posShot.position, Quaternion.identity);
 
 		MenAttackType menAttackType = gGobmak.GetComponent<MenAttackType>();
 		// Runs when the projectile reacts. The damage is 2 to 3, followed by the electric particle

@@ -39,7 +39,7 @@ public class AttackSalamandra : MonoBehaviour, IAttack {
 	public void OnAttackMagic1(){
         SoundController.instance.Play("auraAttack", 0.3f);
 		Vector3 forward = men.aimPos.position - tPosShot1.position;
-		GameObject obj = Instantiate (prefParticleBoll, tPosShot1.position, Quaternion.identity) as GameObject;
+		GameObject obj = Instantiate (prefParticleBoll, tPosShot1.position, Quaternion.identity);
 		obj.transform.forward = forward;
 		MenAttackType menAttackType = obj.GetComponent<MenAttackType> ();
 		// Reuses the crab reaction, so the target plays the crabHit sound.

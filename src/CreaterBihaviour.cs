@@ -106,7 +106,7 @@ public class CreaterBihaviour : MonoBehaviour {
 			go = prefsSign[3];
 		}
 		// Signs start at the lane's last child and move through the children in reverse order.
-		var signGo = Instantiate(go, ways[i].GetChild(ways[i].childCount - 1).position, Quaternion.identity) as GameObject;
+		var signGo = Instantiate(go, ways[i].GetChild(ways[i].childCount - 1).position, Quaternion.identity);
 		signGo.GetComponent<SignMover>().SetWay(ways[i], listAllSigns);
 	}
 

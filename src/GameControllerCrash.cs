@@ -245,14 +245,14 @@ public class GameControllerCrash : MonoBehaviour
 
 		void CreateBullet()
 		{
-				objBullet = Instantiate(prefBullet) as GameObject;
+				objBullet = Instantiate(prefBullet);
 				bullet = objBullet.GetComponent<BulletBihaviour>();
 				bullet.SetStart(tPosBulletStart, tPosFigure.position, this);
 		}
 
 		FigureBihaviour CreateFigure()
 		{
-				var obj = Instantiate(prefsFigure[iterFigure], tPosFigure.position, Quaternion.identity) as GameObject;
+				var obj = Instantiate(prefsFigure[iterFigure], tPosFigure.position, Quaternion.identity);
 
 				iterFigure++;
 				// Figures are used in a cycle: with 3 prefabs the order is 0, 1, 2, 0, and so on.

@@ -45,7 +45,7 @@ public class GunBihaviour : MonoBehaviour
 				// Each new bullet is parented under the gate and reset to local zero, so it rides
 				// along with the gate animation.
 				tGate.localRotation = Quaternion.Euler(0, 0, 80);
-				objBullet = Instantiate(prefBullet) as GameObject;
+				objBullet = Instantiate(prefBullet);
 				objBullet.transform.parent = tGate.transform;
 				objBullet.transform.localPosition = Vector3.zero;
 				objBullet.transform.localRotation = Quaternion.identity;

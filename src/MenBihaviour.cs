@@ -89,7 +89,7 @@ public class MenBihaviour : MonoBehaviour {
 		other.GetComponent<MenAttackType> ().menAttackReaction ();
 	}
 	public void OnBurst(GameObject objPref){
-		GameObject burstObj = Instantiate (objPref, aimPos.position, Quaternion.identity) as GameObject; 
+		GameObject burstObj = Instantiate (objPref, aimPos.position, Quaternion.identity); 
 		Destroy (burstObj, 2);
 	}
 	public void OnWaterTime(float time){

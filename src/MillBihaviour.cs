@@ -43,7 +43,7 @@ public class MillBihaviour : MonoBehaviour
 
 		public void CreateCircle()
 		{
-				objCircle = Instantiate(prefsCircle[Random.Range(0, prefsCircle.Length)]) as GameObject;
+				objCircle = Instantiate(prefsCircle[Random.Range(0, prefsCircle.Length)]);
 				objCircle.transform.parent = transform;
 				// Spawned 50 units above, and the ring moves itself down to the centre.
 				objCircle.transform.localPosition = new Vector3(0, 50, 0);

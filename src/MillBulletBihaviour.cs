@@ -56,7 +56,7 @@ public class MillBulletBihaviour : MonoBehaviour
 				if (col.gameObject.tag == "sector")
 				{
 						isCollision = true;
-						Destroy(Instantiate(prefParticles, col.contacts[0].point, Quaternion.identity) as GameObject, 3);
+						Destroy(Instantiate(prefParticles, col.contacts[0].point, Quaternion.identity), 3);
 				}
 		}
 }

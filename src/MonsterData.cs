@@ -155,7 +155,7 @@ public class MonsterData
         if (level < 5)
         {
             trainPercent += addCount;
-            PlayerPrefs.SetInt(name + "train", (int)trainPercent);
+            PlayerPrefs.SetInt(name + "train", trainPercent);
         }
         return false;
     }
@@ -180,7 +180,7 @@ public class MonsterData
     {
         // This is the fraction of the next level's price reached, capped at 1; at level 5 it is 1.
         // For example, 30 points against 120 gives 0.25.
-        float p = level < 5 ? (float)pointsElements / (float)pricesLevel[level + 1] : 1;
+        float p = level < 5 ? (float)pointsElements / pricesLevel[level + 1] : 1;
         if (p > 1)
             p = 1;
         return p;

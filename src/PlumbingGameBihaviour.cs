@@ -41,7 +41,7 @@ public class PlumbingGameBihaviour : MonoBehaviour
 
     void NextShema()
     {
-        GameObject go = Instantiate(objMasSmemes[iterShema]) as GameObject;
+        GameObject go = Instantiate(objMasSmemes[iterShema]);
         currShema = go.GetComponent<PlumbingShemaBihaviour>();
         go.transform.parent = rectForShema;
         go.transform.localPosition = Vector3.zero;

@@ -140,7 +140,7 @@ public class RuneShower : MonoBehaviour {
 	}
 
 	private TorchBihaviour GetTorch() {
-		var go = Instantiate(prefTorch) as GameObject;
+		var go = Instantiate(prefTorch);
 		go.transform.parent = transform;
 		torch = go.GetComponent<TorchBihaviour>();
 		torch.possPoints = new Transform[transform.childCount];

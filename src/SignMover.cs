@@ -56,7 +56,7 @@ public class SignMover : MonoBehaviour {
 	}
 
 	public void DestroyTrue() {
-		var efo = Instantiate(prefTrueDestroy, transform.position, Quaternion.identity) as GameObject;
+		var efo = Instantiate(prefTrueDestroy, transform.position, Quaternion.identity);
 		Destroy(efo, 1f);
 		listAllSigns.Remove(this);
 		Destroy(gameObject);

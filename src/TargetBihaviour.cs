@@ -37,7 +37,7 @@ public class TargetBihaviour : MonoBehaviour
 				SoundController.instance.Play("boom");
 				parent.OnTargerCrash();
 
-				Destroy(Instantiate(prefBoom, transform.position, Quaternion.identity) as GameObject, 0.4f);
+				Destroy(Instantiate(prefBoom, transform.position, Quaternion.identity), 0.4f);
 				Destroy(this.gameObject);
 		}
 
