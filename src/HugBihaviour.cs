@@ -122,7 +122,7 @@ public class HugBihaviour : MonoBehaviour {
 				break;
 			}
 		}
-		return iter == masMonstersArkan.Length ? false : true;
+		return iter != masMonstersArkan.Length;
 	}
 
 	/// <summary>

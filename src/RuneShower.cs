@@ -143,7 +143,6 @@ public class RuneShower : MonoBehaviour {
 		var go = Instantiate(prefTorch);
 		go.transform.parent = transform;
 		torch = go.GetComponent<TorchBihaviour>();
-		torch.possPoints = new Transform[transform.childCount];
 		torch.possPoints = tPoints;
 		return torch;
 	}

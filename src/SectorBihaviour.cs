@@ -36,7 +36,7 @@ public class SectorBihaviour : MonoBehaviour
 						else
 						{
 								sRend.enabled = false;
-								var go = Instantiate(prefCrashParticles, transform.position, Quaternion.identity);
+								Instantiate(prefCrashParticles, transform.position, Quaternion.identity);
 								parentBih.MissHit();
 						}
 

@@ -38,8 +38,7 @@ public class SignMover : MonoBehaviour {
 	}
 
 	public bool Catch(TypeSign type) {
-		var suc = this.type == type || this.type == TypeSign.typeArkan;
-		return suc;
+		return this.type == type || this.type == TypeSign.typeArkan;
 	}
 
 	private void FixedUpdate() {

@@ -7,8 +7,7 @@ public class XMLNodeList : ArrayList
 	/// </summary>
 	public XMLNode Pop()
 	{
-		XMLNode item = null;
-		item = (XMLNode)this[base.Count - 1];
+		XMLNode item = (XMLNode)this[base.Count - 1];
 		base.Remove(item);
 
 		return item;
