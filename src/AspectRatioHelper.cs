@@ -9,14 +9,14 @@ public class AspectRatioHelper : MonoBehaviour {
 
     void Awake()
     {
-        Do();
+        FitToSprite();
     }
 
     /// <summary>
     /// Copies the sprite's width/height into the fitter, e.g. 200x100 gives 2; without a sprite the
     /// fitter keeps its last ratio.
     /// </summary>
-    void Do()
+    void FitToSprite()
     {
         fitter = this.GetComponent<AspectRatioFitter>();
         img = this.GetComponent<Image>();
@@ -33,7 +33,7 @@ public class AspectRatioHelper : MonoBehaviour {
         // Reruns each editor frame so a sprite swap refits at once.
         if (Application.isEditor)
         {
-            Do();
+            FitToSprite();
         }
     }
 }

@@ -70,9 +70,9 @@ public class AttackErkling : MonoBehaviour, IAttack
 
 
 		Vector3 dir = men.aimPos.position - posShot.position;
-		GameObject gGobmak = GameObject.Instantiate(prefShot, posShot.position, Quaternion.identity);
+		GameObject shot = GameObject.Instantiate(prefShot, posShot.position, Quaternion.identity);
 
-		MenAttackType menAttackType = gGobmak.GetComponent<MenAttackType>();
+		MenAttackType menAttackType = shot.GetComponent<MenAttackType>();
 		// Runs when the projectile reacts. The damage is 2 to 3, followed by the green explosion
 		// effect.
 		menAttackType.menAttackReaction = ()=>
@@ -81,7 +81,7 @@ public class AttackErkling : MonoBehaviour, IAttack
 			men.OnGreenExplode();
 		};
 
-		Rigidbody rigidBody = gGobmak.GetComponent<Rigidbody>();
+		Rigidbody rigidBody = shot.GetComponent<Rigidbody>();
 
 		// Velocity is proportional to distance, so a farther target gets a faster shot.
 		rigidBody.velocity =  dir * 1.2f;

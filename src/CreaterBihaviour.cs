@@ -12,7 +12,7 @@ public class CreaterBihaviour : MonoBehaviour {
 	private List<SignMover> listAllSigns;
 	private float pause = 0,
 				  pauseCreate = 1;
-	private int lentchMode, rowNumber1, rowNumber2;
+	private int burstLength, rowNumber1, rowNumber2;
 	private int state, lastState;
 	private bool isPause = false;
 
@@ -30,11 +30,11 @@ public class CreaterBihaviour : MonoBehaviour {
 			// for all three.
 			var chanse = UnityEngine.Random.Range(0, 100);
 			if(chanse > 50) { //MulityCreate
-				lentchMode = UnityEngine.Random.Range(1, 7);
+				burstLength = UnityEngine.Random.Range(1, 7);
 				rowNumber1 = UnityEngine.Random.Range(0, ways.Length);
 				state = 1;
 			} else if(chanse > 20) { //DualCreate
-				lentchMode = UnityEngine.Random.Range(1, 5);
+				burstLength = UnityEngine.Random.Range(1, 5);
 				rowNumber1 = UnityEngine.Random.Range(0, ways.Length);
 				rowNumber2 = rowNumber1 + 1;
 				// The second lane wraps to lane 0 past the last lane.
@@ -44,11 +44,11 @@ public class CreaterBihaviour : MonoBehaviour {
 
 
 			} else { //Pins
-				lentchMode = UnityEngine.Random.Range(1, 5);
+				burstLength = UnityEngine.Random.Range(1, 5);
 				state = 3;
 			}
 		} else if(state == 1) {
-			if(lentchMode > 0) {
+			if(burstLength > 0) {
 				CreateSign(rowNumber1);
 
 				pause = pauseCreate;
@@ -56,24 +56,24 @@ public class CreaterBihaviour : MonoBehaviour {
 				// of the burst.
 				state = 10;
 				lastState = 1;
-				lentchMode--;
+				burstLength--;
 			} else {
 				state = 0;
 			}
 		} else if(state == 2) {
-			if(lentchMode > 0) {
+			if(burstLength > 0) {
 				CreateSign(rowNumber1);
 				CreateSign(rowNumber2);
 
 				pause = pauseCreate;
 				state = 10;
 				lastState = 2;
-				lentchMode--;
+				burstLength--;
 			} else {
 				state = 0;
 			}
 		} else if(state == 3) {
-			if(lentchMode > 0) {
+			if(burstLength > 0) {
 				CreateSign(0);
 				CreateSign(1);
 				CreateSign(2);
@@ -81,7 +81,7 @@ public class CreaterBihaviour : MonoBehaviour {
 				pause = pauseCreate;
 				state = 10;
 				lastState = 3;
-				lentchMode--;
+				burstLength--;
 			} else {
 				state = 0;
 			}

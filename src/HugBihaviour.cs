@@ -439,17 +439,17 @@ public class HugBihaviour : MonoBehaviour {
 	/// Static toggle: false means the menu view is showing, so the next call moves to the training
 	/// view.
 	/// </summary>
-	static bool f = false;
+	static bool isTrainView = false;
 
 	[ContextMenu("Select Scene")]
 	public void OnSelectScene() {
-		if (f) {
+		if (isTrainView) {
 			sceneSelector.SetSceneMenu (mobChars);
-			f = false;
+			isTrainView = false;
 		} else {
 			sceneSelector.SetSceneTrain (mobChars);
 			trainController.iAttack = mobChars.iAttack;
-			f = true;
+			isTrainView = true;
 		}
 	}
 

@@ -122,12 +122,12 @@ public class PanelBuyBihaviour : MonoBehaviour
         isBlink = false;
     }
 
-    private void SetLayer(GameObject obj, int num)
+    private void SetLayer(GameObject obj, int layer)
     {
-        obj.layer = num;
+        obj.layer = layer;
         for (int i = 0; i < obj.transform.childCount; i++)
         {
-            obj.transform.GetChild(i).gameObject.layer = num;
+            obj.transform.GetChild(i).gameObject.layer = layer;
         }
     }
 }

@@ -11,7 +11,7 @@ public class ParentBihaviour : MonoBehaviour
     public System.Action<TypeCard> onOpenCard = null;
 
     List<CardBihaviour> listCards = null;
-    List<CardBihaviour> listCards1 = null;
+    List<CardBihaviour> listAllCards = null;
     public StrType[] typeCard = null;
     int countComplite;
 
@@ -31,15 +31,15 @@ public class ParentBihaviour : MonoBehaviour
     void Filling()
     {
         listCards = new List<CardBihaviour>();
-        listCards1 = new List<CardBihaviour>();
+        listAllCards = new List<CardBihaviour>();
         
         for (int i = 0; i < transform.childCount; i++)
         {
             listCards.Add(transform.GetChild(i).GetComponent<CardBihaviour>());
-            // listCards1 keeps the full deal order, because listCards is emptied down to two cards
+            // listAllCards keeps the full deal order, because listCards is emptied down to two cards
             // by the draws below.
-            listCards1.Add(listCards[i]);
-            listCards1[i].Restart();
+            listAllCards.Add(listCards[i]);
+            listAllCards[i].Restart();
 
         }
         for (int i = 0; i < 4; i++)
@@ -79,7 +79,7 @@ public class ParentBihaviour : MonoBehaviour
 
     IEnumerator DistrCorutine(System.Action distrEnd = null)
     {
-        for (int i = 0; i < listCards1.Count; i++)
+        for (int i = 0; i < listAllCards.Count; i++)
         {
             // Decrementing i repeats the same card on the next tick, so a pause holds the deal in
             // place instead of skipping cards.
@@ -90,12 +90,12 @@ public class ParentBihaviour : MonoBehaviour
             else
             {
                 SoundController.instance.Play("check", 0);
-                listCards1[i].Expand();
+                listAllCards[i].Expand();
             }
             yield return new WaitForSeconds(0.1f);
         }
 
-        foreach (var card in listCards1)
+        foreach (var card in listAllCards)
         {
             card.Redy();
         }
@@ -177,7 +177,7 @@ public class ParentBihaviour : MonoBehaviour
 
     public void Pause()
     {
-        foreach (var card in listCards1)
+        foreach (var card in listAllCards)
         {
             card.Pause();   
         }
@@ -186,7 +186,7 @@ public class ParentBihaviour : MonoBehaviour
 
     public void Resume()
     {
-        foreach(var card in listCards1)
+        foreach(var card in listAllCards)
         {
             card.Resume();
         }

@@ -29,7 +29,7 @@ public class PartBihaviour : MonoBehaviour
 
     public AngleTrue_ImagePosition[] anglesTrue;
     int angleCurr;
-    int iR;
+    int rotateSteps;
     PlumbingShemaBihaviour plumbing;
     int iterTrueAngle;
     /// <summary>
@@ -72,8 +72,8 @@ public class PartBihaviour : MonoBehaviour
             // Nine fixed steps of 10 degrees make one 90 degree turn, after which the quarter
             // count wraps from 3 to 0.
             transform.Rotate(0,0, 10);
-            iR++;
-            if(iR == 9)
+            rotateSteps++;
+            if(rotateSteps == 9)
             {
                 state = 0;
                 angleCurr++;
@@ -139,7 +139,7 @@ public class PartBihaviour : MonoBehaviour
         // Clicks during a turn are ignored so every turn finishes on an exact quarter.
         if (state == 0)
         {
-            iR = 0;
+            rotateSteps = 0;
             state = 1;
             SoundController.instance.Play("turn", 0);
         }

@@ -55,8 +55,8 @@ public class SignMover : MonoBehaviour {
 	}
 
 	public void DestroyTrue() {
-		var efo = Instantiate(prefTrueDestroy, transform.position, Quaternion.identity);
-		Destroy(efo, 1f);
+		var effect = Instantiate(prefTrueDestroy, transform.position, Quaternion.identity);
+		Destroy(effect, 1f);
 		listAllSigns.Remove(this);
 		Destroy(gameObject);
 	}

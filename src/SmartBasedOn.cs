@@ -22,11 +22,11 @@ public class SmartBasedOn : MonoBehaviour
 	{
 		if (targetWidget)
 		{
-			UIWidget.AspectRatioSource asep = (Screen.width > Screen.height) ? UIWidget.AspectRatioSource.BasedOnHeight : UIWidget.AspectRatioSource.Free;
+			UIWidget.AspectRatioSource aspectSource = (Screen.width > Screen.height) ? UIWidget.AspectRatioSource.BasedOnHeight : UIWidget.AspectRatioSource.Free;
 
-			if (targetWidget.keepAspectRatio != asep)
+			if (targetWidget.keepAspectRatio != aspectSource)
 			{
-				targetWidget.keepAspectRatio = asep;
+				targetWidget.keepAspectRatio = aspectSource;
 			}
 		}
 	}

@@ -98,16 +98,16 @@ public class SoundController : MonoBehaviour
 		time = 0;
 	}
 
-    public void SetVolumeMelody(float f)
+    public void SetVolumeMelody(float volume)
     {
-        sourceMainMelody.volume = f;
+        sourceMainMelody.volume = volume;
     }
 
-    public void SetVolumeSound(float f)
+    public void SetVolumeSound(float volume)
     {
         foreach (var audioSource in masSources)
         {
-            audioSource.volume = f;
+            audioSource.volume = volume;
         }
     }
 

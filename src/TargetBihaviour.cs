@@ -47,10 +47,10 @@ public class TargetBihaviour : MonoBehaviour
 				{
 						// A static collider (ground, wall) has no rigidbody to crash or bounce.
 						bool crash = col.rigidbody != null && col.rigidbody.velocity.sqrMagnitude > minSpeedBoom;
-						bool dCrah = lastSpeed > minSpeedBoom;
-						bool bull = col.gameObject.tag == "Bullet";
+						bool selfCrash = lastSpeed > minSpeedBoom;
+						bool isBullet = col.gameObject.tag == "Bullet";
 
-						if (crash || dCrah || bull)
+						if (crash || selfCrash || isBullet)
 						{
 								// The other body bounces back at twice its speed.
 								if (col.rigidbody != null)

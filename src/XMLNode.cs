@@ -26,10 +26,10 @@ public class XMLNode : Hashtable
 		string[] strs = path.Split('>');
 		XMLNode node = this;
 		XMLNodeList nodeList = null;
-		bool flag = false;
+		bool isList = false;
 		for (int i = 0; i < strs.Length; i++)
 		{
-			if (!flag)
+			if (!isList)
 			{
 				object item = node[strs[i]];
 				// A missing key gives null and returns at once, as does any non-list value, even
@@ -41,16 +41,16 @@ public class XMLNode : Hashtable
 				else
 				{
 					nodeList = (XMLNodeList)item;
-					flag = true;
+					isList = true;
 				}
 			}
 			else
 			{
 				node = (XMLNode)nodeList[int.Parse(strs[i])];
-				flag = false;
+				isList = false;
 			}
 		}
-		if (flag)
+		if (isList)
 		{
 			return nodeList;
 		}

@@ -18,7 +18,7 @@ static class Fresh
 		HugBihaviour.lastElementType = TypeElements.fire;
 		foreach (var name in new[] { "iterElement", "oldIterElement", "lastIterElement" })
 			typeof(HugBihaviour).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
-		typeof(HugBihaviour).GetField("f", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(HugBihaviour).GetField("isTrainView", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		typeof(CharacteristicTimer).GetField("timeCorrection", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
 		typeof(CharacteristicTimer).GetField("element", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, TypeElements.fire);
 	}
