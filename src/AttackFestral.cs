@@ -22,7 +22,6 @@ public class AttackFestral : MonoBehaviour, IAttack
     public void MagicAttack(Action eventEndMagicAttack = null)
     {
         animator.SetTrigger("magicAttack");
-        // OnMagicAttackEnd invokes this unchecked, so it must be set before that handler runs.
         this.eventEndMagicAttack = eventEndMagicAttack;
     }
 

@@ -298,9 +298,9 @@ public class GameControllerCrash : MonoBehaviour
 
 		public void OnPause()
 		{
-				// Sleeping is offered only while hungryPercent is at least 5.
-				bool maySleep = MobCharacteristics.currMob.hungryPercent >= 5;
-				menu.ShowSettingPanel(maySleep);
+				// Restart is offered only while hungryPercent is at least 5.
+				bool isRestart = MobCharacteristics.currMob.hungryPercent >= 5;
+				menu.ShowSettingPanel(isRestart);
 				if (bullet != null)
 				{
 						bullet.Pause();
@@ -346,10 +346,10 @@ public class GameControllerCrash : MonoBehaviour
 
 		public void GameOver()
 		{
-				bool maySleep = MobCharacteristics.currMob.hungryPercent >= 5;
+				bool isRestart = MobCharacteristics.currMob.hungryPercent >= 5;
 
 				smootFollow.Pause();
 
-				menu.ShowEndPanel(pointsCount, maySleep);
+				menu.ShowEndPanel(pointsCount, isRestart);
 		}
 }

@@ -36,9 +36,9 @@ public class MillBihaviour : MonoBehaviour
 
 		public void GameOver()
 		{
-				bool maySleep = MobCharacteristics.currMob.hungryPercent >= 5;
+				bool isRestart = MobCharacteristics.currMob.hungryPercent >= 5;
 				MobCharacteristics.AddPointsElement(points);
-				menu.ShowEndPanel(points, maySleep);
+				menu.ShowEndPanel(points, isRestart);
 		}
 
 		public void CreateCircle()
@@ -119,8 +119,8 @@ public class MillBihaviour : MonoBehaviour
 
 		public void OnPause()
 		{
-				bool maySleep = MobCharacteristics.currMob.hungryPercent >= 5;
-				menu.ShowSettingPanel(maySleep);
+				bool isRestart = MobCharacteristics.currMob.hungryPercent >= 5;
+				menu.ShowSettingPanel(isRestart);
 				circle.Pause();
 		}
 

@@ -172,17 +172,17 @@ public class PairsGameBihaviour : MonoBehaviour
             pEarth = pointsEarth,
             pArkan = pointsArkan
         };
-        // The tip is shown once hunger reaches 5 percent, which matches the 5 points a restart
+        // Restart is offered once hunger reaches 5 percent, which matches the 5 points a restart
         // removes.
-        bool isShowTip = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
 
-        menu.ShowEndPanel(points,isShowTip,OnRestart);
+        menu.ShowEndPanel(points,isRestart,OnRestart);
     }
 
     private void OnPause()
     {
-        bool tips = (MobCharacteristics.currMob.hungryPercent >= 5f);
-        menu.ShowSettingPanel(tips);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        menu.ShowSettingPanel(isRestart);
         parent.Pause();
         timer.Pause();
     }

@@ -49,7 +49,7 @@ public class PlumbingGameBihaviour : MonoBehaviour
 
         currShema.callBackCompleted = OnCompletedShema;
         currShema.callBackDestroy = OnDestroyShema;
-        currShema.callBackCompleted0 = OnCompletedShema0;
+        currShema.callBackAligned = OnAlignedShema;
 
         // The timer resumes only after the scheme has fully appeared.
         currShema.callBackAppear = timer.OnResume;
@@ -64,10 +64,9 @@ public class PlumbingGameBihaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite its name this drains the sign by 0.01 per frame; when it reaches empty the current
-    /// scheme is destroyed.
+    /// Drains the sign by 0.01 per frame; when it reaches empty the current scheme is destroyed.
     /// </summary>
-    IEnumerator SignWaterFulling()
+    IEnumerator SignWaterDraining()
     {
         while (imSignWater.fillAmount > 0)
         {
@@ -77,14 +76,14 @@ public class PlumbingGameBihaviour : MonoBehaviour
             }
             yield return true;
         }
-        OnSignFull();
+        OnSignEmpty();
         yield return false;
     }
 
     /// <summary>
     /// Refills the sign at twice the draining rate while the next scheme appears.
     /// </summary>
-    IEnumerator SignWaterEmptied()
+    IEnumerator SignWaterRefilling()
     {
         while (imSignWater.fillAmount < 1)
         {
@@ -98,7 +97,7 @@ public class PlumbingGameBihaviour : MonoBehaviour
         yield return false;
     }
 
-    void OnSignFull()
+    void OnSignEmpty()
     {
         currShema.ShemaDestroy();
         foreach(var i in particleSysterms)
@@ -113,7 +112,7 @@ public class PlumbingGameBihaviour : MonoBehaviour
     /// </summary>
     void OnCompletedShema()
     {
-        StartCoroutine(SignWaterFulling());
+        StartCoroutine(SignWaterDraining());
 
         if (CharacteristicTimer.instance.IsExistPotionWater())
         {
@@ -136,7 +135,7 @@ public class PlumbingGameBihaviour : MonoBehaviour
     /// Called as soon as all pieces line up, before the fill animation; the timer stops so the fill
     /// does not cost time.
     /// </summary>
-    void OnCompletedShema0()
+    void OnAlignedShema()
     {
         timer.OnPause();
         print("OnComplite0");
@@ -147,7 +146,7 @@ public class PlumbingGameBihaviour : MonoBehaviour
     void OnDestroyShema()
     {
         NextShema();
-        StartCoroutine(SignWaterEmptied());
+        StartCoroutine(SignWaterRefilling());
     }
 
     void OnPause()
@@ -155,8 +154,8 @@ public class PlumbingGameBihaviour : MonoBehaviour
         isPause = true;
         currShema.Pause();
         timer.OnPause();
-        bool tips = (MobCharacteristics.currMob.hungryPercent >= 5f);
-        menu.ShowSettingPanel(tips);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        menu.ShowSettingPanel(isRestart);
     }
     void OnResume()
     {
@@ -195,8 +194,8 @@ public class PlumbingGameBihaviour : MonoBehaviour
     {
         currShema.Pause();
         timer.OnPause();
-        bool tips = (MobCharacteristics.currMob.hungryPercent >= 5f);
-        menu.ShowEndPanel(countPoints, tips);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        menu.ShowEndPanel(countPoints, isRestart);
     }
 
     public AudioSource audioWater;

@@ -9,7 +9,7 @@ using UnityEngine;
 public class PlumbingShemaBihaviour : MonoBehaviour
 {
     public System.Action callBackCompleted = null;
-    public System.Action callBackCompleted0 = null;
+    public System.Action callBackAligned = null;
     public System.Action callBackAppear = null;
     public System.Action callBackDestroy = null;
 
@@ -87,7 +87,7 @@ public class PlumbingShemaBihaviour : MonoBehaviour
             listPart.ForEach((a) => { a.SetComplite(); });
 
             firstPipe.Fulling();
-            callBackCompleted0();
+            callBackAligned();
         }
     }
 

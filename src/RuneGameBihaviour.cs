@@ -134,16 +134,16 @@ public class RuneGameBihaviour : MonoBehaviour
         isTimeOver = true;
         buttonNext.DiActivate();
         buttonRepeat.DiActivate();
-        bool isShowTip = (MobCharacteristics.currMob.hungryPercent >= 5f);
-        menu.ShowEndPanel(countScores, isShowTip);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        menu.ShowEndPanel(countScores, isRestart);
         shower.Pause();
         GameOver();
     }
 
     void GameOver()
     {
-        bool isShowTip = (MobCharacteristics.currMob.hungryPercent >= 5f);
-        menu.ShowEndPanel(countScores, isShowTip);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        menu.ShowEndPanel(countScores, isRestart);
     }
 
 
@@ -204,8 +204,8 @@ public class RuneGameBihaviour : MonoBehaviour
         shower.Pause();
         timer.OnPause();
 
-        bool tips = (MobCharacteristics.currMob.hungryPercent >= 5f);
-        menu.ShowSettingPanel(tips);
+        bool isRestart = (MobCharacteristics.currMob.hungryPercent >= 5f);
+        menu.ShowSettingPanel(isRestart);
     }
     public void OnResume()
     {

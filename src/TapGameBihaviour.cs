@@ -85,17 +85,17 @@ public class TapGameBihaviour : MonoBehaviour {
 		points.pEarth = pointsEarth;
 		points.pArkan = pointsArkan;
 
-		// The end panel gets isActive only while the pet's hunger is at least 5.
-		var isActive = MobCharacteristics.currMob.hungryPercent >= 5;
+		// Restart is offered only while the pet's hunger is at least 5.
+		var isRestart = MobCharacteristics.currMob.hungryPercent >= 5;
 
-		menu.ShowEndPanel(points, isActive, OnRestart);
+		menu.ShowEndPanel(points, isRestart, OnRestart);
 	}
 
 	private void OnPause() {
 		creater.Pause();
 
-		var isActive = MobCharacteristics.currMob.hungryPercent >= 5;
-		menu.ShowSettingPanel(isActive);
+		var isRestart = MobCharacteristics.currMob.hungryPercent >= 5;
+		menu.ShowSettingPanel(isRestart);
 	}
 
 	private void OnResume() {
@@ -118,7 +118,7 @@ public class TapGameBihaviour : MonoBehaviour {
 	private void OnRestart() {
 		RestartPoints();
 		creater.Restart();
-		// Each restart feeds the pet by 5 hunger and adds 5 mood, then saves.
+		// Each restart costs the pet 5 hunger and adds 5 mood, then saves.
 		MobCharacteristics.currMob.AddHungry(-5);
 		MobCharacteristics.currMob.AddMoodPercent(5);
 		MobCharacteristics.currMob.Save();

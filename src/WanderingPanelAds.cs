@@ -109,7 +109,7 @@ public class WanderingPanelAds : MonoBehaviour
 	}
 
 	[ContextMenu("OnCross")]
-	void Delete()
+	void CallNoConnect()
 	{
 		Glob.instanse.onNoConnect();
 	}
