@@ -47,7 +47,7 @@ public class WanderingPanelAds : MonoBehaviour
 
 	void HideNoConnect()
 	{
-		print("Wandering HideNoConnect  AlraTec.Ad.Interstitial.ShowMandatoryInterstitial();");
+		print("Wandering HideNoConnect  AMEvents.Ad.Interstitial.ShowMandatoryInterstitial();");
 		tPanelNoConnect.localScale = Vector3.zero;
 
 		// Closing the no-connect panel always requests a mandatory interstitial.

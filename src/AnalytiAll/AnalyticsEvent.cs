@@ -1,5 +1,3 @@
-using AnalytiAll;
-
 namespace AnalytiAll
 {
     /// <summary>
