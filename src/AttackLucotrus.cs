@@ -66,7 +66,7 @@ public class AttackLucotrus : MonoBehaviour, IAttack
 
     void RotateStart()
     {
-        StartCoroutine(RotateCarutine1(20f));        
+        StartCoroutine(FullTurnCarutine(20f));        
     }
 
     void RotateToTarget()
@@ -93,7 +93,7 @@ public class AttackLucotrus : MonoBehaviour, IAttack
             }));
     }
 
-    IEnumerator RotateCarutine1(float angularSpeed)
+    IEnumerator FullTurnCarutine(float angularSpeed)
     {
         Quaternion startRotation = transform.rotation;
         float angle = 0f;

@@ -36,7 +36,7 @@ public class PartBihaviour : MonoBehaviour
     /// Starts true so clicks are ignored until the scheme calls Activate after appearing.
     /// </summary>
     bool isComplite = true;
-    float fullSpeed = 0.05f;
+    float fillSpeed = 0.05f;
     bool isPause = false;
     void Start()
     {
@@ -99,7 +99,7 @@ public class PartBihaviour : MonoBehaviour
         {
             if (imageInside.fillAmount < 1)
             {
-                imageInside.fillAmount += fullSpeed;
+                imageInside.fillAmount += fillSpeed;
             }
             else
             {

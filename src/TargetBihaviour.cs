@@ -15,21 +15,21 @@ public class TargetBihaviour : MonoBehaviour
 		/// second.
 		/// </summary>
 		float minSpeedBoom = 15;
-		Rigidbody2D rigidit;
+		Rigidbody2D rigid;
 
 		bool isActivate = false;
 
 		void Start()
 		{
-				rigidit = GetComponent<Rigidbody2D>();
-				rigidit.isKinematic = false;
+				rigid = GetComponent<Rigidbody2D>();
+				rigid.isKinematic = false;
 		}
 
 		void Update()
 		{
 				// Keeps the speed from before the collision, since physics has already changed the
 				// velocity by the time OnCollisionEnter2D runs.
-				lastSpeed = rigidit.velocity.sqrMagnitude;
+				lastSpeed = rigid.velocity.sqrMagnitude;
 		}
 
 		void Boom()
